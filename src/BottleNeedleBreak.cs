@@ -1,0 +1,19 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+/// <summary>
+/// Every player entry broadcasts the break event, with no once-only guard.
+/// </summary>
+public class BottleNeedleBreak : MonoBehaviour
+{
+    string playerTag = TagType.instance.tagDictionary[3];
+
+    private void OnTriggerEnter(Collider other)
+    {
+        if (other.tag == playerTag)
+        {
+            DebugHelper.Log("瓶子被扎碎");
+            EventManager.BottleNeedleBreak.BoradCastEvent();
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using UnityEngine;
+
+/// <summary>
+/// Any collider entering the trigger starts the animation, because the tag is not checked.
+/// </summary>
+public class ClockInGroundControl : MonoBehaviour
+{
+    string playerTag = TagType.instance.tagDictionary[3];
+
+    [Header("动画控制器")]
+    [SerializeField]
+    private Animator _animator;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        EventManager.SoundInit.BoradCastEvent(gameObject);
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+    }
+
+    private void OnTriggerEnter(Collider other)
+    {
+        DebugHelper.Log("地面钟动画");
+        // Setting the bool repeatedly has no further effect, but the sound plays on every entry.
+        _animator.SetBool("birdAppear", true);
+        EventManager.SoundPlay.BoradCastEvent(SoundClipEnum.clock, SoundSettingEnum.normalEffect, gameObject);
+    }
+}

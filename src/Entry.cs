@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class Entry : MonoBehaviour
+{
+    void OnGUI()
+    {
+        if (GUI.Button(new Rect(150, 100, 500, 100), "AnalyticsEntry"))
+        {
+            // Scenes load by name, so each name must be in the build's scene list.
+            Application.LoadLevel("AnalyticsEntry");
+        }
+        if (GUI.Button(new Rect(150, 300, 500, 100), "Push"))
+        {
+            Application.LoadLevel("PushDemo");
+        }
+        if (GUI.Button(new Rect(150, 500, 500, 100), "Social"))
+        {
+            Application.LoadLevel("SocialDemo");
+        }        
+    }
+}

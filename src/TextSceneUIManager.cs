@@ -1,0 +1,34 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class TextSceneUIManager : MonoBehaviour
+{
+    [Header("关卡号Text组件")]
+    [SerializeField]private Text levelNumber;
+    [Header("答题模式关卡号组件")]
+    [SerializeField]private Text levelNumberQAndA;
+    
+    void Start()
+    {
+
+    }
+
+    public void TextBtnPush()
+    {
+    }
+
+    public void NormalLevelSelectPush()
+    {
+        var num = levelNumber.text;
+        
+        EventManager.NormalLevelSelect.BoradCastEvent(int.Parse(num) - 1);
+
+    }
+
+    public void NormalLevelSelectPushQAndA()
+    {
+        var num = levelNumberQAndA.text;
+        EventManager.QAndALevelSelect.BoradCastEvent(int.Parse(num) - 1);
+
+    }
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+
+
+public class UmengAndroidLifeCycleCallBack : MonoBehaviour
+{
+	void Awake()
+	{
+		// Survives scene loads so pause, resume and exit still reach analytics.
+		DontDestroyOnLoad(transform.gameObject);
+	}
+
+	void OnApplicationPause(bool isPause)
+	{
+		if (isPause)
+		{
+			Umeng.Analytics.onPause();
+		}
+		else
+		{
+			Umeng.Analytics.onResume();
+		}
+	}
+	
+	void OnApplicationQuit()
+	{
+		Umeng.Analytics.onKillProcess();
+	}
+}
