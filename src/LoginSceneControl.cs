@@ -23,9 +23,9 @@ public class LoginSceneControl
     {
         DebugHelper.LogWarning("进入登录页面前的登录检查，当前伪登录默认信息失效重新登录");
         // The UI and playing cameras are tagged as main, and the login camera gets the login tag.
-        _uiCamera.tag = Singleton<TagType>.instance.tagDictionary[TagEnum._MainCamera];
-        _playingCamera.tag = Singleton<TagType>.instance.tagDictionary[TagEnum._MainCamera]; 
-        _loginCamera.tag = Singleton<TagType>.instance.tagDictionary[TagEnum._LoginCamera];
+        _uiCamera.tag = Singleton<TagType>.instance.tagDictionary[(int)TagEnum._MainCamera];
+        _playingCamera.tag = Singleton<TagType>.instance.tagDictionary[(int)TagEnum._MainCamera]; 
+        _loginCamera.tag = Singleton<TagType>.instance.tagDictionary[(int)TagEnum._LoginCamera];
         _bottle.SetActive(false);
         _loginSceneObject.SetActive(true);
     }
@@ -33,7 +33,7 @@ public class LoginSceneControl
     public void QuitLoginScene()
     {
         // On leaving, the login camera is retagged as main.
-        _loginCamera.tag =  Singleton<TagType>.instance.tagDictionary[TagEnum._MainCamera];
+        _loginCamera.tag =  Singleton<TagType>.instance.tagDictionary[(int)TagEnum._MainCamera];
         _loginSceneObject.SetActive(false);
         EventManager.QuitLoginScene.BoradCastEvent();
     }

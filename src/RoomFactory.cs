@@ -234,7 +234,7 @@ public class RoomFactory : MonoBehaviour
         int[] srcIndexOfLevel = e;
         Vector3 startPos;
         //房间定义为房间组，房间难度和房间定义相关
-        if (roomMode == RoomDefsEnum.singleRoom)
+        if (roomMode == RoomDefsEnum.singleRoom || roomMode == RoomDefsEnum.normalRoom)
         {
             startPos = RoomsMakeInner(srcIndexOfLevel, mode, roomsConfig.roomDefs);
         }

@@ -367,6 +367,7 @@ public class SceneControl
         EventManager.NextBtnPush.Subscribe(NextBtn);
         EventManager.NormalLevelSelect.Subscribe(NormalLevelSelect);
         EventManager.QAndALevelSelect.Subscribe(QAndALevelSelect);
+        EventManager.EnterTextScene.Subscribe(EnterTextScene);
     }
 
     /// <summary>
@@ -388,6 +389,7 @@ public class SceneControl
         EventManager.NextBtnPush.RemoveEventHandler(NextBtn);
         EventManager.NormalLevelSelect.RemoveEventHandler(NormalLevelSelect);
         EventManager.QAndALevelSelect.RemoveEventHandler(QAndALevelSelect);
+        EventManager.EnterTextScene.RemoveEventHandler(EnterTextScene);
     }
 
 }

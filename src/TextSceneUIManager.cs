@@ -15,6 +15,7 @@ public class TextSceneUIManager : MonoBehaviour
 
     public void TextBtnPush()
     {
+        EventManager.EnterTextScene.BoradCastEvent();
     }
 
     public void NormalLevelSelectPush()

@@ -44,6 +44,7 @@ public class UIManager
         EventManager.EnterChallengeScene.Subscribe(EnterChallengeSceneUI);
         EventManager.NormalLevelSelect.Subscribe(NormalLevelSelect);
         EventManager.QAndALevelSelect.Subscribe(NormalLevelSelect);
+        EventManager.EnterTextScene.Subscribe(EnterTextSceneUI);
     }
 
     public void UIManagerRemoveSubscribe()
@@ -67,6 +68,7 @@ public class UIManager
         EventManager.EnterChallengeScene.RemoveEventHandler(EnterChallengeSceneUI);
         EventManager.NormalLevelSelect.RemoveEventHandler(NormalLevelSelect);
         EventManager.QAndALevelSelect.RemoveEventHandler(NormalLevelSelect);
+        EventManager.EnterTextScene.RemoveEventHandler(EnterTextSceneUI);
     }
     private void NormalLevelBtnPush()
     {
