@@ -71,7 +71,7 @@ public static class Program
         var found = GameObject.Find(name);
         if (found != null) return found;
         found = Engine.Roots.Where(r => r.name != "Prefabs").SelectMany(r => All(r.transform))
-            .FirstOrDefault(g => g.name == name || g.transform.Path.EndsWith("/" + name));
+            .FirstOrDefault(g => g.name == name || g.transform.Path == name || g.transform.Path.EndsWith("/" + name));
         return found ?? throw new ArgumentException("no object " + name);
     }
 
@@ -83,7 +83,8 @@ public static class Program
 
     private static void Run(string line)
     {
-        var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        var words = System.Text.RegularExpressions.Regex.Matches(line, "\"([^\"]*)\"|(\\S+)")
+            .Select(m => m.Groups[1].Success ? m.Groups[1].Value : m.Groups[2].Value).ToArray();
         string Arg(int i) => i < words.Length ? words[i] : null;
         float F(int i) => float.Parse(words[i], CultureInfo.InvariantCulture);
         string other = Arg(2) ?? "Bottle";
@@ -117,6 +118,12 @@ public static class Program
             case "show": foreach (var g in All(Find(words[1]).transform)) Console.WriteLine(Describe(g)); break;
             case "prefs": Console.WriteLine(words[1] + " = " + (PlayerPrefs.GetString(words[1], null) ?? PlayerPrefs.GetFloat(words[1]).ToString())); break;
             case "events": Console.WriteLine("analytics: " + string.Join(" | ", Umeng.Analytics.events.Where(e => !e.StartsWith("AA:")).Append("AA x" + Umeng.Analytics.events.Count(e => e.StartsWith("AA:"))))); break;
+            case "event":
+                var channel = typeof(EventManager).GetField(words[1]).GetValue(null);
+                channel.GetType().GetMethod("BoradCastEvent").Invoke(channel, new object[0]);
+                Frames(0);
+                break;
+            case "roots": foreach (var r in Engine.Roots.Where(r => r.name != "Prefabs")) Console.WriteLine(Describe(r)); break;
             case "time": Console.WriteLine($"time {Time.time:F2} frame {Time.frameCount} timeScale {Time.timeScale}"); break;
             case "quit": Engine.Quit(); break;
             default: Console.WriteLine("host: unknown command " + words[0]); break;

@@ -42,7 +42,7 @@ public static class HostRun
 
     /// <summary>The `show` line of one object.</summary>
     public static string Line(string output, string pathEnd) =>
-        output.Split('\n').LastOrDefault(l => l.Split(" | ")[0].EndsWith(pathEnd)) ?? throw new Xunit.Sdk.XunitException("no line for " + pathEnd + "\n" + output);
+        output.Split('\n').FirstOrDefault(l => !l.StartsWith("> ") && l.Split(" | ")[0].EndsWith(pathEnd)) ?? throw new Xunit.Sdk.XunitException("no line for " + pathEnd + "\n" + output);
 
     public static string Text(string output, string pathEnd) => Regex.Match(Line(output, pathEnd), "text \"([^\"]*)\"").Groups[1].Value;
 
@@ -51,6 +51,10 @@ public static class HostRun
         var m = Regex.Match(Line(output, pathEnd), @"pos \(([-\d.]+), ([-\d.]+), ([-\d.]+)\)");
         return new[] { float.Parse(m.Groups[1].Value), float.Parse(m.Groups[2].Value), float.Parse(m.Groups[3].Value) };
     }
+
+    /// <summary>The names of the active root objects that start with a prefix, as `roots` lists them.</summary>
+    public static List<string> Roots(string output, string prefix) =>
+        output.Split('\n').Where(l => l.StartsWith(prefix) && l.Contains(" | active |")).Select(l => l.Split(" | ")[0]).ToList();
 
     /// <summary>What was printed after the echo of the given command.</summary>
     public static string After(string output, string command)
