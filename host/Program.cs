@@ -112,6 +112,7 @@ public static class Program
             case "hit": Engine.Collide(ColliderOf(words[1]), ColliderOf(other)); break;
             case "key": Input.SetKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1]), words[2] == "down"); break;
             case "move": Find(words[1]).transform.localPosition = new Vector3(F(2), F(3), F(4)); break;
+            case "rotate": Find(words[1]).transform.localEulerAngles = new Vector3(F(2), F(3), F(4)); break;
             case "pause": Engine.Broadcast("OnApplicationPause", true); break;
             case "resume": Engine.Broadcast("OnApplicationPause", false); break;
             case "gui": GUI.clicked = string.Join(" ", words.Skip(1)); Frames(0); break;
@@ -133,6 +134,8 @@ public static class Program
     private static string Describe(GameObject g)
     {
         var parts = new List<string> { g.transform.Path, g.activeInHierarchy ? "active" : g.activeSelf ? "inactive(parent)" : "inactive", "pos " + g.transform.position, "tag " + g.tag };
+        if (g.transform.localRotation.w < 0.99999f) parts.Add("rot " + g.transform.localEulerAngles);
+        if (g.transform.localScale != Vector3.one) parts.Add("scale " + g.transform.localScale);
         foreach (var c in g.GetComponents<Component>())
         {
             switch (c)

@@ -79,7 +79,7 @@ public class GameFlowTests
     [Fact]
     public void QuizLevelHasALightFinishRoomAndClearingAdvancesTheCounter()
     {
-        var o = Run("wait 1\ncall UI MainSceneUIManager.QAndALevelBtnPush\nwait 0.2\nshow Room_Fans(Clone)\nshow Terminus_Light(Clone)\ntouch Terminus_Light(Clone)/QAndATrigger\ntouch \"Terminus_Light(Clone)/AnswerPlatform1/AnswerTrigger\"\nprefs qAndALevel\n");
+        var o = Run("wait 1\ncall UI MainSceneUIManager.QAndALevelBtnPush\nwait 0.2\nshow Room_Fans(Clone)\ntouch Terminus_Light(Clone)/QAndATrigger\nshow Terminus_Light(Clone)\ntouch \"Terminus_Light(Clone)/AnswerPlatform1/AnswerTrigger\"\nprefs qAndALevel\n");
         Assert.Contains("Room_Fans(Clone) | active", o);
         Assert.Contains("Terminus_Light(Clone) | active", o);
         var tag = Line(o, "AnswerPlatform1/AnswerTrigger").Contains("tag Finish");

@@ -42,7 +42,7 @@ public static class HostRun
 
     /// <summary>The `show` line of one object.</summary>
     public static string Line(string output, string pathEnd) =>
-        output.Split('\n').FirstOrDefault(l => !l.StartsWith("> ") && l.Split(" | ")[0].EndsWith(pathEnd)) ?? throw new Xunit.Sdk.XunitException("no line for " + pathEnd + "\n" + output);
+        output.Split('\n').FirstOrDefault(l => l.Contains(" | ") && l.Split(" | ")[0].EndsWith(pathEnd)) ?? throw new Xunit.Sdk.XunitException("no line for " + pathEnd + "\n" + output);
 
     public static string Text(string output, string pathEnd) => Regex.Match(Line(output, pathEnd), "text \"([^\"]*)\"").Groups[1].Value;
 
@@ -56,10 +56,10 @@ public static class HostRun
     public static List<string> Roots(string output, string prefix) =>
         output.Split('\n').Where(l => l.StartsWith(prefix) && l.Contains(" | active |")).Select(l => l.Split(" | ")[0]).ToList();
 
-    /// <summary>What was printed after the echo of the given command.</summary>
+    /// <summary>What was printed after the first echo of the given command.</summary>
     public static string After(string output, string command)
     {
-        int i = output.LastIndexOf("> " + command);
+        int i = output.IndexOf("> " + command);
         return i < 0 ? throw new Xunit.Sdk.XunitException("no command " + command) : output.Substring(i);
     }
 }

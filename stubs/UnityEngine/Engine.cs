@@ -204,7 +204,7 @@ namespace UnityEngine
 
         public static bool Invoke(GameObject go, string component, string method, object arg)
         {
-            var comp = go.components.FirstOrDefault(c => c.GetType().Name == component);
+            object comp = component == "GameObject" ? go : go.components.FirstOrDefault(c => c.GetType().Name == component);
             if (comp == null) return false;
             var m = FindMethod(comp.GetType(), method, arg == null ? 0 : 1);
             if (m == null) return false;
@@ -424,6 +424,7 @@ namespace UnityEngine
 
         public static void AddContact(Collider a, Collider b)
         {
+            if (!a.gameObject.activeInHierarchy || !b.gameObject.activeInHierarchy) return;
             contacts.Add((a, b));
             Message(a.gameObject, "OnTriggerEnter", b);
             Message(b.gameObject, "OnTriggerEnter", a);
