@@ -146,12 +146,13 @@ public static class Program
                 case Image i: parts.Add("sprite " + (i.sprite ? i.sprite.name : "none")); break;
                 case Toggle t: parts.Add("isOn " + t.isOn); break;
                 case Light l: parts.Add("intensity " + l.intensity); break;
-                case AudioSource a: parts.Add($"audio {(a.clip ? a.clip.name : "none")} {(a.isPlaying ? "playing" : "stopped")} volume {a.volume:F2} loop {a.loop}"); break;
+                case AudioSource a: parts.Add($"audio {(a.clip ? a.clip.name : "none")} {(a.isPlaying ? "playing" : "stopped")} volume {a.volume:F2} loop {a.loop} {(a.spatialBlend == 0 ? "2D" : "3D")} {a.minDistance}-{a.maxDistance}"); break;
                 case ParticleSystem p: parts.Add("particles " + (p.isPlaying ? "playing" : "stopped")); break;
                 case Animator a: parts.Add("animator " + a); break;
                 case Rigidbody r: parts.Add("velocity " + r.velocity + (r.isKinematic ? " kinematic" : "")); break;
                 case MirrorCamera m: parts.Add($"flip h {m.flipHorizontal} v {m.flipVertical}"); break;
                 case ShakeCamera s: parts.Add("shake " + s.enabled); break;
+                case CinemachineVirtualCamera v: parts.Add("follow " + (v.Follow ? v.Follow.name : "none")); break;
                 case CinemachineBrain b: parts.Add("live " + (b.ActiveVirtualCamera ? b.ActiveVirtualCamera.name : "none")); break;
                 case Collider col when col.material != null: parts.Add("material " + col.material.name); break;
             }

@@ -209,7 +209,8 @@ namespace UnityEngine
             var m = FindMethod(comp.GetType(), method, arg == null ? 0 : 1);
             if (m == null) return false;
             var p = m.GetParameters();
-            object[] args = p.Length == 0 ? new object[0] : new[] { Convert.ChangeType(arg, p[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture) };
+            object[] args = p.Length == 0 ? new object[0] : new[] { p[0].ParameterType == typeof(Transform) ? Find(arg.ToString())?.transform
+                : Convert.ChangeType(arg, p[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture) };
             try { m.Invoke(comp, args); }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
             return true;
