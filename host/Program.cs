@@ -126,7 +126,11 @@ public static class Program
                 break;
             case "roots": foreach (var r in Engine.Roots.Where(r => r.name != "Prefabs")) Console.WriteLine(Describe(r)); break;
             case "time": Console.WriteLine($"time {Time.time:F2} frame {Time.frameCount} timeScale {Time.timeScale}"); break;
-            case "quit": Engine.Quit(); break;
+            case "toggle": Find(words[1]).GetComponent<Toggle>().isOn = words[2] == "on"; Frames(0); break;
+            case "quit":
+                Engine.Quit();
+                Run("events");
+                break;
             default: Console.WriteLine("host: unknown command " + words[0]); break;
         }
     }
@@ -144,6 +148,7 @@ public static class Program
                 case TextMeshPro t: parts.Add($"text \"{t.text}\""); break;
                 case TextMeshProUGUI t: parts.Add($"text \"{t.text}\""); break;
                 case Image i: parts.Add("sprite " + (i.sprite ? i.sprite.name : "none")); break;
+                case RectTransform r: parts.Add("size " + r.sizeDelta); break;
                 case Toggle t: parts.Add("isOn " + t.isOn); break;
                 case Light l: parts.Add("intensity " + l.intensity); break;
                 case AudioSource a: parts.Add($"audio {(a.clip ? a.clip.name : "none")} {(a.isPlaying ? "playing" : "stopped")} volume {a.volume:F2} loop {a.loop} {(a.spatialBlend == 0 ? "2D" : "3D")} {a.minDistance}-{a.maxDistance}"); break;

@@ -35,7 +35,7 @@ namespace UnityEngine
         private static readonly List<(Collider a, Collider b)> contacts = new List<(Collider, Collider)>();
         private static readonly Dictionary<(Type, string, int), MethodInfo> methodCache = new Dictionary<(Type, string, int), MethodInfo>();
         private static int loading;
-        private static float fixedTime;
+        private static double fixedTime, scaledTime;
         internal static bool inFixedStep;
 
         public static event Action EveryFrame;
@@ -477,10 +477,11 @@ namespace UnityEngine
         {
             Time.frameCount++;
             Time.deltaTime = (1f / 60f) * Time.timeScale;
-            Time.time += Time.deltaTime;
+            scaledTime += Time.timeScale / 60.0;
+            Time.time = (float)scaledTime;
             Time.unscaledTime += 1f / 60f;
             RunStarts();
-            while (fixedTime + Time.fixedDeltaTime <= Time.time + 1e-5f)
+            while (fixedTime + Time.fixedDeltaTime <= scaledTime + 1e-6)
             {
                 fixedTime += Time.fixedDeltaTime;
                 inFixedStep = true;
