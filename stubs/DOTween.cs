@@ -33,8 +33,6 @@ namespace DG.Tweening
             running.Add(this);
         }
 
-        public static int ActiveCount => running.Count(t => t.active && !t.complete);
-
         private static void UpdateAll()
         {
             foreach (var t in running.ToList()) t.Update(Time.deltaTime);

@@ -98,7 +98,6 @@ namespace UnityEngine
     {
         internal readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         public void SetBool(string name, bool value) => bools[name] = value;
-        public bool GetBool(string name) => bools.TryGetValue(name, out var v) && v;
         public override string ToString() => string.Join(",", bools.Select(b => b.Key + "=" + b.Value));
     }
 
@@ -241,15 +240,8 @@ namespace UnityEngine.ResourceManagement.AsyncOperations
 {
     public class AsyncOperationHandle<TObject>
     {
-        public TObject Result { get; internal set; }
-        public bool IsDone { get; internal set; }
         public event Action<AsyncOperationHandle<TObject>> Completed;
-        internal void Complete(TObject result)
-        {
-            Result = result;
-            IsDone = true;
-            Completed?.Invoke(this);
-        }
+        internal void Complete() => Completed?.Invoke(this);
     }
 }
 
@@ -275,7 +267,7 @@ namespace UnityEngine.AddressableAssets
                 Engine.EveryFrame -= Finish;
                 var assets = labels.TryGetValue(key.ToString(), out var list) ? list.OfType<T>().ToList() : new List<T>();
                 foreach (var a in assets) callback(a);
-                handle.Complete(assets);
+                handle.Complete();
             }
             Engine.EveryFrame += Finish;
             return handle;

@@ -199,7 +199,10 @@ namespace UnityEngine
         internal static void SendMessage(GameObject go, string method, object value)
         {
             foreach (var mb in go.components.OfType<MonoBehaviour>().ToList())
-                if (value == null ? Call(mb, method) : Call(mb, method, value)) { }
+            {
+                if (value == null) Call(mb, method);
+                else Call(mb, method, value);
+            }
         }
 
         public static bool Invoke(GameObject go, string component, string method, object arg)
@@ -479,7 +482,6 @@ namespace UnityEngine
             Time.deltaTime = (1f / 60f) * Time.timeScale;
             scaledTime += Time.timeScale / 60.0;
             Time.time = (float)scaledTime;
-            Time.unscaledTime += 1f / 60f;
             RunStarts();
             while (fixedTime + Time.fixedDeltaTime <= scaledTime + 1e-6)
             {

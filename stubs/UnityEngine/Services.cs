@@ -14,7 +14,6 @@ namespace UnityEngine
     {
         private static float _deltaTime;
         public static float time;
-        public static float unscaledTime;
         public static int frameCount;
         public static float timeScale = 1f;
         public static float fixedDeltaTime = 0.02f;
@@ -124,7 +123,6 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         public byte[] bytes;
-        public string text => System.Text.Encoding.UTF8.GetString(bytes);
     }
 
     public static class Resources
@@ -181,12 +179,10 @@ namespace UnityEngine
     public static class Application
     {
         public static int targetFrameRate;
-        public static string lastOpenedURL;
         public static void Quit() => Engine.Quit();
 
         public static void OpenURL(string url)
         {
-            lastOpenedURL = url;
             Debug.Log("OpenURL: " + url);
         }
 
@@ -197,11 +193,9 @@ namespace UnityEngine
     public static class GUI
     {
         public static string clicked;
-        public static readonly List<string> shown = new List<string>();
 
         public static bool Button(Rect position, string text)
         {
-            if (!shown.Contains(text)) shown.Add(text);
             return clicked == text;
         }
     }
