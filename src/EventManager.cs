@@ -5,92 +5,64 @@ using UnityEngine;
 /// <summary>
 /// One channel of the event system; handlers run in the order they subscribed.
 /// </summary>
-public class EventDef
+public class EventChannel<THandler> where THandler : Delegate
 {
-    private readonly List<Action> handlers = new List<Action>();
+    private readonly List<THandler> handlers = new List<THandler>();
 
-    public void Subscribe(Action handler)
+    public void Subscribe(THandler handler)
     {
         handlers.Add(handler);
     }
 
-    public void RemoveEventHandler(Action handler)
+    public void RemoveEventHandler(THandler handler)
     {
         handlers.Remove(handler);
     }
 
+    /// <summary>
+    /// A copy, so a handler may subscribe or unsubscribe while the event is broadcast.
+    /// </summary>
+    protected THandler[] Handlers => handlers.ToArray();
+}
+
+public class EventDef : EventChannel<Action>
+{
     public void BoradCastEvent()
     {
-        foreach (Action handler in handlers.ToArray())
+        foreach (Action handler in Handlers)
         {
             handler();
         }
     }
 }
 
-public class EventDef<T>
+public class EventDef<T> : EventChannel<Action<T>>
 {
-    private readonly List<Action<T>> handlers = new List<Action<T>>();
-
-    public void Subscribe(Action<T> handler)
-    {
-        handlers.Add(handler);
-    }
-
-    public void RemoveEventHandler(Action<T> handler)
-    {
-        handlers.Remove(handler);
-    }
-
     public void BoradCastEvent(T arg)
     {
-        foreach (Action<T> handler in handlers.ToArray())
+        foreach (Action<T> handler in Handlers)
         {
             handler(arg);
         }
     }
 }
 
-public class EventDef<T1, T2>
+public class EventDef<T1, T2> : EventChannel<Action<T1, T2>>
 {
-    private readonly List<Action<T1, T2>> handlers = new List<Action<T1, T2>>();
-
-    public void Subscribe(Action<T1, T2> handler)
-    {
-        handlers.Add(handler);
-    }
-
-    public void RemoveEventHandler(Action<T1, T2> handler)
-    {
-        handlers.Remove(handler);
-    }
-
     public void BoradCastEvent(T1 arg1, T2 arg2)
     {
-        foreach (Action<T1, T2> handler in handlers.ToArray())
+        foreach (Action<T1, T2> handler in Handlers)
         {
             handler(arg1, arg2);
         }
     }
 }
 
-public class EventDef<T1, T2, T3>
+public class EventDef<T1, T2, T3> : EventChannel<Action<T1, T2, T3>>
 {
-    private readonly List<Action<T1, T2, T3>> handlers = new List<Action<T1, T2, T3>>();
-
-    public void Subscribe(Action<T1, T2, T3> handler)
-    {
-        handlers.Add(handler);
-    }
-
-    public void RemoveEventHandler(Action<T1, T2, T3> handler)
-    {
-        handlers.Remove(handler);
-    }
-
     public void BoradCastEvent(T1 arg1, T2 arg2, T3 arg3)
     {
-        foreach (Action<T1, T2, T3> handler in handlers.ToArray())
+        foreach (Action<T1, T2, T3> handler in Handlers)
         {
             handler(arg1, arg2, arg3);
         }

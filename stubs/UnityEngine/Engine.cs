@@ -127,17 +127,20 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>OnDisable if OnEnable ran; with stopRoutines, its coroutines end too, as when its object goes inactive.</summary>
+        private static void Disable(MonoBehaviour mb, bool stopRoutines)
+        {
+            if (mb.enableCalled)
+            {
+                mb.enableCalled = false;
+                Call(mb, "OnDisable");
+            }
+            if (stopRoutines) routines.ForEach(r => { if (ReferenceEquals(r.owner, mb)) r.done = true; });
+        }
+
         private static void Sleep(GameObject go)
         {
-            foreach (var mb in go.components.OfType<MonoBehaviour>().ToList())
-            {
-                if (mb.enableCalled)
-                {
-                    mb.enableCalled = false;
-                    Call(mb, "OnDisable");
-                }
-                routines.ForEach(r => { if (ReferenceEquals(r.owner, mb)) r.done = true; });
-            }
+            foreach (var mb in go.components.OfType<MonoBehaviour>().ToList()) Disable(mb, true);
             foreach (var child in go.transform.children.ToList())
                 if (child.gameObject.activeSelfFlag) Sleep(child.gameObject);
         }
@@ -158,11 +161,7 @@ namespace UnityEngine
                 mb.enableCalled = true;
                 Call(mb, "OnEnable");
             }
-            else if (!mb.enabledFlag && mb.enableCalled)
-            {
-                mb.enableCalled = false;
-                Call(mb, "OnDisable");
-            }
+            else if (!mb.enabledFlag) Disable(mb, false);
         }
 
         private static MethodInfo FindMethod(Type type, string name, int args)
@@ -222,7 +221,7 @@ namespace UnityEngine
         internal static GameObject Find(string path)
         {
             var parts = path.TrimStart('/').Split('/');
-            foreach (var go in objects.ToList())
+            foreach (var go in objects)
             {
                 if (go.destroyed || !go.activeInHierarchy || go.name != parts[parts.Length - 1]) continue;
                 var t = go.transform;
@@ -272,14 +271,9 @@ namespace UnityEngine
         {
             if (c is MonoBehaviour mb)
             {
-                if (mb.enableCalled)
-                {
-                    mb.enableCalled = false;
-                    Call(mb, "OnDisable");
-                }
+                Disable(mb, true);
                 if (mb.awakened) Call(mb, "OnDestroy");
                 behaviours.Remove(mb);
-                routines.ForEach(r => { if (ReferenceEquals(r.owner, mb)) r.done = true; });
             }
             c.destroyed = true;
         }
