@@ -126,7 +126,14 @@ public static class Program
                 break;
             case "roots": foreach (var r in Engine.Roots.Where(r => r.name != "Prefabs")) Console.WriteLine(Describe(r)); break;
             case "time": Console.WriteLine($"time {Time.time:F2} frame {Time.frameCount} timeScale {Time.timeScale}"); break;
-            case "toggle": Find(words[1]).GetComponent<Toggle>().isOn = words[2] == "on"; Frames(0); break;
+            case "toggle":
+                var chosen = Find(words[1]);
+                if (words[2] == "on")
+                    for (var i = 0; i < chosen.transform.parent.childCount; i++)
+                        if (chosen.transform.parent.GetChild(i).GetComponent<Toggle>() is Toggle grouped) grouped.isOn = false;
+                chosen.GetComponent<Toggle>().isOn = words[2] == "on";
+                Frames(0);
+                break;
             case "quit":
                 Engine.Quit();
                 Run("events");

@@ -36,14 +36,16 @@ public class AdsCashOutTests
     {
         Assert.Equal("红包余额不足0.3元！", Tip("", With(("Money", 0.2))));
         Assert.Equal("广告播放次数少于3次，无法领取", Tip("", With(("AD", 2))));
-        Assert.Equal("敬请期待", Tip("toggle Canvas/WZUI/0.3new off\ntoggle Canvas/WZUI/X on\n", SignedIn));
-        Assert.Equal("今天广告播放次数少于10次，无法领取！", Tip("toggle Canvas/WZUI/0.3new off\ntoggle Canvas/WZUI/0.5 on\n", SignedIn));
-        Assert.Equal("红包余额不足1.0元！", Tip("toggle Canvas/WZUI/0.3new off\ntoggle Canvas/WZUI/1.0 on\n", With(("Money", 0.9))));
+        Assert.Equal("敬请期待", Tip("toggle Canvas/WZUI/X on\n", SignedIn));
+        var half = Run(Open + "toggle Canvas/WZUI/0.5 on\ncall UI UI.CashOut\nwait 0.5\nshow Canvas/MoneyTip\n", prefs: SignedIn);
+        Assert.Equal("今天广告播放次数少于10次，无法领取！", Text(After(half, "wait 0.5"), "MoneyTip/TipText"));
+        Assert.DoesNotContain("GetCash", half);
+        Assert.Equal("红包余额不足1.0元！", Tip("toggle Canvas/WZUI/1.0 on\n", With(("Money", 0.9))));
         var o = Run(Open + "call UI UI.CashOut\nwait 0.5\nshow Canvas/MoneyTip\n", prefs: SignedIn);
         Assert.Contains("GetCash 0.3: request not confirmed", o);
         Assert.Equal("提现需要时间，请稍后查看微信服务通知！", Text(o, "MoneyTip/TipText"));
         Assert.Equal("新人专享只能领取一次", Tip("", With(("Cash_flow", 1))));
-        Assert.Equal("每日专享和红包专享每天只能领取一次！", Tip("toggle Canvas/WZUI/0.3new off\ntoggle Canvas/WZUI/0.3 on\n", With(("Is_today_cash", 1))));
+        Assert.Equal("每日专享和红包专享每天只能领取一次！", Tip("toggle Canvas/WZUI/0.3 on\n", With(("Is_today_cash", 1))));
     }
 
     [Fact]
@@ -51,7 +53,7 @@ public class AdsCashOutTests
     {
         var png = Path.Combine(Path.GetTempPath(), "avatar-" + Guid.NewGuid().ToString("N") + ".png");
         File.WriteAllBytes(png, new byte[] { 137, 80, 78, 71, 13, 10, 26, 10, 0, 0, 0, 13, 73, 72, 68, 82, 0, 0, 0, 64, 0, 0, 0, 32, 8, 2, 0, 0, 0 });
-        var o = Run(Open + "toggle Canvas/WZUI/0.3new off\ntoggle Canvas/WZUI/0.5 on\ncall UI UI.adTest\nwait 0.1\nshow Canvas\ncall UI UI.UserAgreement 1\ncall UI UI.UserAgreement 0\ncall UI UI.WXLogined\nwait 0.1\nshow UserInfo\nprefs AD\n",
+        var o = Run(Open + "toggle Canvas/WZUI/0.5 on\ncall UI UI.adTest\nwait 0.1\nshow Canvas\ncall UI UI.UserAgreement 1\ncall UI UI.UserAgreement 0\ncall UI UI.WXLogined\nwait 0.1\nshow UserInfo\nprefs AD\n",
             prefs: new() { ["user_name"] = "Tester", ["icon"] = png, ["ADDAY"] = 4 });
         File.Delete(png);
         Assert.Contains("color RGBA(0.275, 0.153, 0.051", Line(o, "WZUI/0.3new/Label"));

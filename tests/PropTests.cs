@@ -134,7 +134,7 @@ public class PropTests
     {
         var o = Run(Level(4) + "hit TrashCan\nshow Bottle\nwait 0.5\nshow TrashCan\n");
         Assert.Contains("垃圾桶反弹", o);
-        Assert.True(Velocity(After(o, "hit TrashCan"), "Bottle")[1] > 4f);
+        Assert.Equal(6f, Velocity(After(o, "hit TrashCan"), "Bottle")[1]);
         Assert.Contains("rot (270", Line(After(o, "wait 0.5"), "TrashCan/Lid"));
         Assert.Contains("tag Untagged", Line(o, "TrashCans(Clone)/TrashCan"));
 

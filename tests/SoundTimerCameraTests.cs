@@ -77,12 +77,13 @@ public class SoundTimerCameraTests
     [Fact]
     public void EasterEggFlipsTheViewAndShakesEveryFourHundredFrames()
     {
-        var o = Run("wait 1\ntouch EasterEggPlatform\nwait 0.7\nshow \"Main Camera\"\nwait 4.98\nwait 0.05\nshow \"Main Camera\"\nshow \"CM vcam1\"\nwait 0.55\nshow \"Main Camera\"\nshow \"CM vcam1\"\ncall UI PlayingSceneUIManager.ExitBtnPush\nwait 0.1\nshow \"Main Camera\"\n", seed: 2);
+        var o = Run("wait 1\ntouch EasterEggPlatform\nwait 0.7\nshow \"Main Camera\"\nwait 4.98\nwait 0.05\nshow \"Main Camera\"\nshow \"CM vcam1\"\nshow CameraFollowObject\nshow Bottle\nwait 0.55\nshow \"Main Camera\"\nshow \"CM vcam1\"\ncall UI PlayingSceneUIManager.ExitBtnPush\nwait 0.1\nshow \"Main Camera\"\n", seed: 2);
         var shows = o.Split("> show \"Main Camera\"").Skip(1).ToList();
         Assert.Matches("flip h True|flip h False v True", Line(shows[0], "Main Camera"));
         Assert.Contains("shake False", Line(shows[0], "Main Camera"));
         Assert.Contains("shake True", Line(shows[1], "Main Camera"));
         Assert.DoesNotContain("rot (-0.00, 25.00, 0.00)", Line(shows[1], "CM vcam1"));
+        Assert.NotEqual(Pos(shows[1], "Bottle"), Pos(shows[1], "CameraFollowObject"));
         Assert.Contains("shake False", Line(shows[2], "Main Camera"));
         Assert.Contains("rot (-0.00, 25.00, 0.00)", Line(shows[2], "CM vcam1"));
         Assert.Contains("flip h False v False | shake False", Line(shows[3], "Main Camera"));

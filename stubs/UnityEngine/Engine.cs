@@ -444,8 +444,11 @@ namespace UnityEngine
         private static void Message(GameObject go, string method, object arg)
         {
             if (go.destroyed) return;
+            var outer = inFixedStep;
+            inFixedStep = true;
             foreach (var mb in go.components.OfType<MonoBehaviour>().ToList())
                 if (!mb.destroyed) Call(mb, method, arg);
+            inFixedStep = outer;
         }
 
         public static void Broadcast(string method, params object[] args)
