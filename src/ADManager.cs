@@ -8,6 +8,7 @@ public class ADManager : MonoBehaviour
     public static ADManager instance;
     public Text money, money2, txt_money, moneyx, money_chance;
     float moneyx_time, cancelAD_time;
+    Coroutine cancelFeedAD;
     private void Awake()
     {
         // Only the first instance registers. A later duplicate keeps running but is never the one
@@ -135,9 +136,9 @@ public class ADManager : MonoBehaviour
     }
     IEnumerator CancelFeedAD()
     {
-        // Hides the feed ad and coin animation for 300 s. Each call starts its own coroutine, so
-        // the earliest one restores them. If this object is disabled, the coroutine stops and they
-        // stay hidden.
+        // Hides the feed ad and coin animation for 300 s. A new call stops the running one, so the
+        // latest one restores them. If this object is disabled, the coroutine stops and they stay
+        // hidden.
         PlayerPrefs.SetString("ShowExpressFeedAd", "OFF");
         GameObject.Find("NormalSceneUI").transform.GetChild(0).gameObject.transform.GetChild(1).gameObject.SetActive(false);//金币动画
         Example.instance.OnCancelAD();
@@ -154,6 +155,7 @@ public class ADManager : MonoBehaviour
     /// </summary>
     public void CancelAD()
     {
-        StartCoroutine(CancelFeedAD());
+        if (cancelFeedAD != null) StopCoroutine(cancelFeedAD);
+        cancelFeedAD = StartCoroutine(CancelFeedAD());
     }
 }

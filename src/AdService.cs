@@ -24,6 +24,7 @@ public class AdService : MonoBehaviour
             // Only this component is removed, so the duplicate GameObject itself stays in the
             // scene.
             DestroyImmediate(this);
+            return;
         }
         else
         {
@@ -31,7 +32,6 @@ public class AdService : MonoBehaviour
             instance = this;
         }
 
-        // Runs for duplicates as well, because it sits outside the if/else.
         RemoteDebugServer.AddDontDestroyOnLoadObject(this.gameObject);
 
         // adMobManager exists only when hasAd is set; every use below checks hasAd first, so the

@@ -48,10 +48,8 @@ public class ArmChairFall : MonoBehaviour
 
     private void ArmShairFallDown()
     {
-        // Until the first fall chairFall is null, so this line runs on a null tweener before it is
-        // assigned.
-        chairFall.SetAutoKill(false);
         chairFall = bodyTrans.DOLocalRotate(targetAngle, rotateTime, RotateMode.Fast);
+        chairFall.SetAutoKill(false);
         // InCirc starts slowly and speeds up toward the target angle, like a tipping chair.
         chairFall.SetEase(Ease.InCirc);
     }

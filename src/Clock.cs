@@ -32,7 +32,8 @@ public class ClockService : MonoBehaviour
     private void Awake() {
 
         if(instance){
-            DestroyImmediate(this);
+            Destroy(this.gameObject);
+            return;
         }else{
             DontDestroyOnLoad(this.gameObject);
             instance = this;
@@ -115,10 +116,9 @@ public class ClockService : MonoBehaviour
     //重启计时
     public void RestartTimeing(ClockEnum e)
     {
+        float time = clockDic[e].CountDownClockBeginTime;
         EndTimeing(e);
-        // Reuses the saved mode but passes no time, so a countdown restarts from 0 and ends on the
-        // next frame.
-        BeginTimeing(e,clockDic[e].timeingMode);
+        BeginTimeing(e,clockDic[e].timeingMode, time);
     }
 
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Any collider entering the trigger starts the animation, because the tag is not checked.
+/// The player entering the trigger starts the animation.
 /// </summary>
 public class ClockInGroundControl : MonoBehaviour
 {
@@ -24,9 +24,12 @@ public class ClockInGroundControl : MonoBehaviour
 
     private void OnTriggerEnter(Collider other)
     {
-        DebugHelper.Log("地面钟动画");
-        // Setting the bool repeatedly has no further effect, but the sound plays on every entry.
-        _animator.SetBool("birdAppear", true);
-        EventManager.SoundPlay.BoradCastEvent(SoundClipEnum.clock, SoundSettingEnum.normalEffect, gameObject);
+        if (other.tag == playerTag)
+        {
+            DebugHelper.Log("地面钟动画");
+            // Setting the bool repeatedly has no further effect, but the sound plays on every entry.
+            _animator.SetBool("birdAppear", true);
+            EventManager.SoundPlay.BoradCastEvent(SoundClipEnum.clock, SoundSettingEnum.normalEffect, gameObject);
+        }
     }
 }

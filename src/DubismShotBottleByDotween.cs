@@ -161,7 +161,7 @@ public class DubismShotBottleByDotween : MonoBehaviour
     {
         if (e == TagEnum.player)
         {
-            CubismCover.transform.DOLocalRotate(new Vector3(rotateAngle, 0, 0), rotateTime, RotateMode.Fast);
+            CubismCover.transform.DOLocalRotate(new Vector3(initRotateAngle, 0, 0), rotateTime, RotateMode.Fast);
             // isOpen is cleared only after rotateTime, when the tween is done.
             Invoke("TriggerCloseEnd", rotateTime);
         }

@@ -76,11 +76,11 @@ public class GreenHandSceneAnswerText : MonoBehaviour
             // Range(0, 200) divided by 100 gives 0 or 1, which picks the correct platform with
             // about even odds.
             int s = Random.Range(0, 200) / 100;
-            // The wrong answer is drawn from 0 to Count - 1 and rerolled until it differs from the
-            // real count; with one light and none active this never ends.
-            int b = Random.Range(0, lightList.Count);
+            // The wrong answer is drawn from 0 to Count + 1 and rerolled until it differs from the
+            // real count.
+            int b = Random.Range(0, lightList.Count + 2);
             while (b == activeLightNum)
-                b = Random.Range(0, lightList.Count);
+                b = Random.Range(0, lightList.Count + 2);
             if (s == 0)
             {
                 DebugHelper.Log("第一个平台为正确平台");

@@ -30,14 +30,14 @@ public class InputService : MonoBehaviour
     private InputService() { }
 
     /// <summary>
-    /// DestroyImmediate(this) removes only the duplicate component, not its GameObject. The remote
-    /// debug registration runs in both branches.
+    /// DestroyImmediate(this) removes only the duplicate component, not its GameObject.
     /// </summary>
     private void Awake()
     {
         if (instance)
         {
             DestroyImmediate(this);
+            return;
         }
         else
         {

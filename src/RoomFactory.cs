@@ -130,7 +130,7 @@ public class RoomFactory : MonoBehaviour
                     TerminusRoom = Instantiate(roomsConfig.terminusRoomDef[4]);
                     break;
                 default: 
-                    TerminusRoom = Instantiate(roomsConfig).terminusRoomDef[0];
+                    TerminusRoom = Instantiate(roomsConfig.terminusRoomDef[0]);
                     DebugHelper.LogError("场景交互答题不存在该问题");
                     break;
             }

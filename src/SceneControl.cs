@@ -342,10 +342,12 @@ public class SceneControl
     {
         QuitScene();
         // Quiz level select builds through the random control, so the state becomes
-        // randomLevelScene and later quits and next button follow the random branches.
+        // randomLevelScene of the QAndA kind and later quits and next button follow the random
+        // branches.
         _randomSceneControl.RandomSceneMakeByNum(RandomLevelEnum.QAndA, num);
         GameObject.Find("Directional Light").GetComponent<Light>().intensity = 1.5f;
         sceneState = SceneEnum.randomLevelScene;
+        randomSceneState = RandomLevelEnum.QAndA;
     }
 
     /// <summary>
@@ -384,8 +386,8 @@ public class SceneControl
         EventManager.EnterChallengeScene.RemoveEventHandler(EnterChallengeScene);
         EventManager.LevelFinish.RemoveEventHandler(LevelUp);
         EventManager.BottlePassFail.RemoveEventHandler(LevelFail);
-        EventManager.WeChatLoginPush.RemoveEventHandler(WeChatLogin);
-        EventManager.VisitorLoginPush.RemoveEventHandler(VisitorLogin);
+        EventManager.WeChatLogin.RemoveEventHandler(WeChatLogin);
+        EventManager.VisitorLogin.RemoveEventHandler(VisitorLogin);
         EventManager.NextBtnPush.RemoveEventHandler(NextBtn);
         EventManager.NormalLevelSelect.RemoveEventHandler(NormalLevelSelect);
         EventManager.QAndALevelSelect.RemoveEventHandler(QAndALevelSelect);

@@ -76,9 +76,9 @@ public class ShelfBreakByEvent : MonoBehaviour
             GameObject obj = breakPlat[i];
             breakPlat.Remove(obj);
             Destroy(obj);
-            ClockService.instance.EndTimeing(ClockEnum.questionAnswer);
-            clock.gameObject.SetActive(false);
         }
+        ClockService.instance.EndTimeing(ClockEnum.questionAnswer);
+        clock.gameObject.SetActive(false);
     }
 
     /// <summary>

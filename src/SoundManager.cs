@@ -159,8 +159,7 @@ handle =>
             soundClipDataDic[audio] = clipEnum;
         }
 
-        // A previous coroutine for the same source is replaced in coroutineDic but not stopped
-        // here.
+        // A previous coroutine for the same source is stopped and replaced in coroutineDic.
         Coroutine coroutine = StartCoroutine(SoundDelay(clipEnum, settingEnum, audio));
         if (!coroutineDic.ContainsKey(audio))
         {
@@ -168,6 +167,7 @@ handle =>
         }
         else
         {
+            StopCoroutine(coroutineDic[audio]);
             coroutineDic[audio] = coroutine;
         }
     }

@@ -31,14 +31,14 @@ public class TwoFourCodeData : MonoBehaviour
     
     
     /// <summary>
-    /// Singleton: a second instance removes only this component, not its GameObject, and then still
-    /// goes on to load data.
+    /// Singleton: a second instance removes only this component, not its GameObject.
     /// </summary>
     private void Awake()
     {
         if (instance)
         {
             DestroyImmediate(this);
+            return;
         }
         else
         {

@@ -65,6 +65,7 @@ public class UI : MonoBehaviour
             user_icon.GetComponent<Image>().sprite = Sprite.Create(t, new Rect(0, 0, t.width, t.height), Vector2.zero);
             user_icon.GetComponent<Transform>().localScale = new Vector3(0.72f, 0.72f, 0.72f);
         }
+        www.Dispose();
     }
 
     public void CashOut()

@@ -178,7 +178,7 @@ public class UIManager
     private void EnterMainUiSceneUI(MainSceneEnum e)
     {
         sceneState = SceneEnum.mainScene;
-        _mainSceneUiManager.HideMainUI();
+        _mainSceneUiManager.ShowMainUI();
         _loginSceneUiManager.LoginUiHide();
         _playingSceneUiManager.HideUI();
     }

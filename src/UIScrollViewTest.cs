@@ -103,8 +103,8 @@ public class UIScrollViewTest : MonoBehaviour
 
                     // Anchoring to the left and top edges makes anchoredPosition measure from
                     // content's top-left corner.
-                    content.GetChild(number).GetComponent<RectTransform>().SetInsetAndSizeFromParentEdge(RectTransform.Edge.Left, 0, 100f);
-                    content.GetChild(number).GetComponent<RectTransform>().SetInsetAndSizeFromParentEdge(RectTransform.Edge.Top, 0, 100f);
+                    content.GetChild(number).GetComponent<RectTransform>().SetInsetAndSizeFromParentEdge(RectTransform.Edge.Left, 0, cellSize.x);
+                    content.GetChild(number).GetComponent<RectTransform>().SetInsetAndSizeFromParentEdge(RectTransform.Edge.Top, 0, cellSize.y);
 
                     content.GetChild(number).GetComponent<RectTransform>().anchoredPosition = pos;
                     

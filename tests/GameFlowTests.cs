@@ -114,7 +114,7 @@ public class GameFlowTests
     public void FinishAdvancesTheLevelGroundFailsAndNextAndExitFollowTheResult()
     {
         var o = Run("wait 1\ncall UI MainSceneUIManager.NormalLevelBtnPush\nwait 0.2\ntouch FinishTrigger\nwait 0.2\nprefs normalLevel\nshow NextButton\nshow Canvas/RedPacketPage\nshow Terminus_Finish(Clone)/FinishPlatform\n" +
-                    "call UI PlayingSceneUIManager.ButtonPush\nwait 0.1\nshow LevelNum\ntouch Ground\nshow NextButton\nprefs normalLevel\ncall UI PlayingSceneUIManager.ExitBtnPush\nwait 0.1\nshow MainMenuRoom(Clone)\n");
+                    "call UI PlayingSceneUIManager.ButtonPush\nwait 0.1\nshow LevelNum\ntouch Ground\nshow NextButton\nprefs normalLevel\ncall UI PlayingSceneUIManager.ExitBtnPush\nwait 0.1\nshow MainMenuRoom(Clone)\nshow MainUI\n");
         Assert.True(o.IndexOf("normalLevel = 1") < o.IndexOf("> call UI PlayingSceneUIManager.ButtonPush"));
         Assert.Contains("| active | pos (0.00, 0.00, 0.00) | tag Untagged | sprite LevelSuccess", o);
         Assert.Contains("Canvas/RedPacketPage | active", o);
@@ -124,6 +124,7 @@ public class GameFlowTests
         Assert.Contains("UI/PlayingUI/NextButton | inactive", After(o, "touch Ground"));
         Assert.Contains("normalLevel = 1", After(o, "touch Ground"));
         Assert.Contains("MainMenuRoom(Clone) | active", o);
+        Assert.Contains("UI/MainUI | active", After(o, "call UI PlayingSceneUIManager.ExitBtnPush"));
     }
 
     [Fact]
@@ -146,6 +147,9 @@ public class GameFlowTests
         Assert.Contains("Room_Start(Clone) | active", o);
         Assert.Contains("Room_TextQuestion(Clone) | active", o);
         Assert.Contains("Terminus_Light(Clone) | active", o);
+        o = Run("wait 1\ntype QAndALevelInput 8\ncall UI TextSceneUIManager.NormalLevelSelectPushQAndA\ntouch Ground\ncall UI PlayingSceneUIManager.ButtonPush\nwait 0.1\nroots\n");
+        Assert.Contains("生产交互题目房间", After(o, "call UI PlayingSceneUIManager.ButtonPush"));
+        Assert.Empty(Roots(After(o, "call UI PlayingSceneUIManager.ButtonPush"), "Terminus_Finish"));
     }
 
     [Fact]

@@ -149,6 +149,10 @@ public class PropTests
         Assert.DoesNotContain("垃圾桶反弹", o);
         Assert.Contains("瓶子飞向摄像机", o);
         Assert.Contains("Bottle | inactive", o);
+
+        o = Run(Level(4) + "touch DeathTrashCan\nwait 0.5\nshow DeathTrashCan/Lid\nleave DeathTrashCan\ntouch CloseTrigger\nwait 0.5\nshow DeathTrashCan/Lid\n");
+        Assert.Contains("rot (270", Line(o, "DeathTrashCan/Lid"));
+        Assert.DoesNotContain("rot", Line(After(o, "touch CloseTrigger"), "DeathTrashCan/Lid"));
     }
 
     [Fact]

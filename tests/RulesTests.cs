@@ -72,6 +72,39 @@ public class RulesTests
         Assert.InRange(endings, 9, 12);
         clock.RestartTimeing(ClockEnum.questionAnswer);
         Assert.True(clock.ClockState(ClockEnum.questionAnswer));
+        endings = 0;
+        for (int i = 0; i < 30; i++) Engine.Frame();
+        Assert.Equal("00.00.50", clock.currentTimeingbyString(ClockEnum.questionAnswer));
+        Assert.Equal(0, endings);
         clock.EndTimeing(ClockEnum.questionAnswer);
+
+        var copy = new GameObject("Clock2");
+        copy.AddComponent<ClockService>();
+        Engine.Frame();
+        Assert.True(copy == null);
+        Assert.Same(clock, ClockService.instance);
+    }
+
+    [Fact]
+    public void TutorialCountOffersAnotherAnswerWhenItsOnlyLightIsOff()
+    {
+        var lamp = new GameObject("Lamp");
+        lamp.SetActive(false);
+        var count = new GameObject("CountPlatform");
+        var answer = new GameObject("GreenHandRoom").AddComponent<GreenHandSceneAnswerText>();
+        Scene.Set(answer, "lightList", new List<GameObject> { lamp });
+        Scene.Set(answer, "_detection", count.AddComponent<TriggerDetection>());
+        Scene.Set(answer, "answerUI", new GameObject("AnswerUI"));
+        foreach (var n in new[] { "1", "2" })
+        {
+            Scene.Set(answer, "answerText" + n, new GameObject("Answer" + n).AddComponent<TMPro.TextMeshPro>());
+            Scene.Set(answer, "finishPlat" + n, new GameObject("FinishPlatform" + n));
+        }
+        Engine.Frame();
+        var bottle = new GameObject("Bottle") { tag = "Player" };
+        Assert.True(Task.Run(() => Engine.AddContact(count.AddComponent<BoxCollider>(), bottle.AddComponent<BoxCollider>())).Wait(5000));
+        var texts = new[] { "Answer1", "Answer2" }.Select(n => GameObject.Find(n).GetComponent<TMPro.TextMeshPro>().text).OrderBy(t => t).ToList();
+        Assert.Equal("0", texts[0]);
+        Assert.NotEqual("0", texts[1]);
     }
 }

@@ -33,6 +33,9 @@ public class SoundTimerCameraTests
         o = Run(level + "touch StopTrigger Room_Furniture(Clone)/Platform\nshow Skateboard\n");
         Assert.Contains("中断声音渐出", o);
         Assert.Contains("audio skateboard stopped", Line(After(o, "touch StopTrigger Room_Furniture"), "Skateboard"));
+        o = Run("wait 1\ntype LevelInput 3\ncall UI TextSceneUIManager.NormalLevelSelectPush\ntouch Skateboard\nwait 0.1\nleave Skateboard\ntouch Skateboard\nwait 0.1\ntouch StopTrigger ArmChair2\nwait 1\nshow Skateboard\n");
+        Assert.DoesNotContain("播放音效  skateboard", o);
+        Assert.Contains("stopped", Line(o, "Room_Furniture(Clone)/Skateboard"));
     }
 
     [Fact]

@@ -219,7 +219,7 @@ namespace UnityEngine.Networking
 
     public class UnityWebRequestAsyncOperation : AsyncOperation { }
 
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         private string url;
         public DownloadHandler downloadHandler;
@@ -233,6 +233,8 @@ namespace UnityEngine.Networking
             else error = "Cannot connect to destination host";
             return new UnityWebRequestAsyncOperation { isDone = true };
         }
+
+        public void Dispose() => downloadHandler = null;
     }
 }
 
