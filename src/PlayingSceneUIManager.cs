@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 public class PlayingSceneUIManager : MonoBehaviour
 {
-    public static PlayingSceneUIManager instance = new PlayingSceneUIManager();
+    public static PlayingSceneUIManager instance;
     [Header("文字信息")]
     [SerializeField]private Text text;
     [Header("继续按钮")]
@@ -26,6 +26,7 @@ public class PlayingSceneUIManager : MonoBehaviour
 
     private void Start()
     {
+        instance = this;
         button.gameObject.SetActive(false);
         exitBtn.gameObject.SetActive(false);
         timerText.gameObject.SetActive(false);
