@@ -148,8 +148,9 @@ public class GameFlowTests
         Assert.Contains("Room_TextQuestion(Clone) | active", o);
         Assert.Contains("Terminus_Light(Clone) | active", o);
         o = Run("wait 1\ntype QAndALevelInput 8\ncall UI TextSceneUIManager.NormalLevelSelectPushQAndA\ntouch Ground\ncall UI PlayingSceneUIManager.ButtonPush\nwait 0.1\nroots\n");
-        Assert.Contains("生产交互题目房间", After(o, "call UI PlayingSceneUIManager.ButtonPush"));
-        Assert.Empty(Roots(After(o, "call UI PlayingSceneUIManager.ButtonPush"), "Terminus_Finish"));
+        var next = After(o, "call UI PlayingSceneUIManager.ButtonPush");
+        Assert.Contains("生产交互题目房间", next);
+        Assert.Empty(Roots(next, "Terminus_Finish"));
     }
 
     [Fact]
