@@ -7,11 +7,11 @@ using UnityEngine;
 /// </summary>
 public class BookSetting : MonoBehaviour
 {
-    string playerTag = TagType.instance.tagDictionary[3];
+    string playerTag = TagType.instance.tagDictionary[(int)TagEnum.player];
 
-    string platformTag = TagType.instance.tagDictionary[1];
+    string platformTag = TagType.instance.tagDictionary[(int)TagEnum.platform];
 
-    string groundTag = TagType.instance.tagDictionary[2];
+    string groundTag = TagType.instance.tagDictionary[(int)TagEnum.ground];
 
     private Rigidbody body;
 

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class BottleJumpWeaken : MonoBehaviour
 {
-    string playerTag = TagType.instance.tagDictionary[3];
+    string playerTag = TagType.instance.tagDictionary[(int)TagEnum.player];
 
     [Header("跳跃减弱力度")]
     [SerializeField]

@@ -6,7 +6,7 @@ using UnityEngine.EventSystems;
 /// </summary>
 public class BottleNeedleBreak : MonoBehaviour
 {
-    string playerTag = TagType.instance.tagDictionary[3];
+    string playerTag = TagType.instance.tagDictionary[(int)TagEnum.player];
 
     private void OnTriggerEnter(Collider other)
     {

@@ -21,7 +21,7 @@ public class BottleShotToCamera : MonoBehaviour
 
     private ZBottleControl _control;
 
-    private string playerTag = Singleton<TagType>.instance.tagDictionary[3];
+    private string playerTag = Singleton<TagType>.instance.tagDictionary[(int)TagEnum.player];
 
     void Start()
     {

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class CatusControl : MonoBehaviour
 {
-    string playerTag = TagType.instance.tagDictionary[3];
+    string playerTag = TagType.instance.tagDictionary[(int)TagEnum.player];
 
 
     // Start is called before the first frame update

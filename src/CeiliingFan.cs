@@ -6,7 +6,7 @@ using DG.Tweening;
 /// </summary>
 public class CeiliingFan : MonoBehaviour
 {
-    string playerTag = TagType.instance.tagDictionary[3];
+    string playerTag = TagType.instance.tagDictionary[(int)TagEnum.player];
 
     [Header("吊扇旋转速度")]
     [SerializeField]

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class ClockInGroundControl : MonoBehaviour
 {
-    string playerTag = TagType.instance.tagDictionary[3];
+    string playerTag = TagType.instance.tagDictionary[(int)TagEnum.player];
 
     [Header("动画控制器")]
     [SerializeField]

@@ -7,7 +7,7 @@ using DG.Tweening;
 /// </summary>
 public class DubismShotBottle : MonoBehaviour
 {
-    string playerTag = TagType.instance.tagDictionary[3];
+    string playerTag = TagType.instance.tagDictionary[(int)TagEnum.player];
 
     [Header("旋转角度")]
     [SerializeField]

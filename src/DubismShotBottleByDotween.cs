@@ -11,7 +11,7 @@ using UnityEngine.Events;
 /// </summary>
 public class DubismShotBottleByDotween : MonoBehaviour
 {
-    string playerTag = TagType.instance.tagDictionary[3];
+    string playerTag = TagType.instance.tagDictionary[(int)TagEnum.player];
 
     [Header("运动模式（true：动画跳跃；false：死亡触发）")]
     [SerializeField]

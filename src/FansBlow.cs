@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class FansBlow : MonoBehaviour
 {
-    string playerTag = TagType.instance.tagDictionary[3];
+    string playerTag = TagType.instance.tagDictionary[(int)TagEnum.player];
 
     [Header("风扇力度")]
     [SerializeField]

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Plays the finish effects only if the finish trigger carries tag index 4 when the level ends.
+/// Plays the finish effects only if the finish trigger carries the finish tag when the level ends.
 /// </summary>
 public class FinishPlatform : MonoBehaviour
 {
@@ -18,7 +18,7 @@ public class FinishPlatform : MonoBehaviour
 
     private void ParticlePlay()
     {
-        if (trigger.gameObject.tag == TagType.instance.tagDictionary[4])
+        if (trigger.gameObject.tag == TagType.instance.tagDictionary[(int)TagEnum.finish])
         {
             particleSystem.Play();
             // Depends on the scene having an object named Canvas with at least five children.

@@ -6,7 +6,7 @@ using UnityEngine.EventSystems;
 /// </summary>
 public class GumbalMachine : MonoBehaviour
 {
-    string playerTag = TagType.instance.tagDictionary[3];
+    string playerTag = TagType.instance.tagDictionary[(int)TagEnum.player];
 
     [Header("粒子效果")]
     [SerializeField]

@@ -17,11 +17,11 @@ public class InputService : MonoBehaviour
     [Header("双击检测最大时间间隔")] [SerializeField] private float doubleClickIntervalTime;
 
     /// <summary>
-    /// Field initializers run when the component is created, so TagType must already hold entries 3
-    /// and 7 by then.
+    /// Field initializers run when the component is created, so TagType must already hold the player
+    /// and playerTouch tags by then.
     /// </summary>
-    private string playerTag = Singleton<TagType>.instance.tagDictionary[3];
-    private string playerTouchTag = Singleton<TagType>.instance.tagDictionary[7];
+    private string playerTag = Singleton<TagType>.instance.tagDictionary[(int)TagEnum.player];
+    private string playerTouchTag = Singleton<TagType>.instance.tagDictionary[(int)TagEnum.playerTouch];
 
     private float lastClickTime;
 

@@ -39,10 +39,10 @@ public class LevelModeTrigger : MonoBehaviour
     private MainSceneEnum _mainSceneEnum;
 
     /// <summary>
-    /// Runs as a field initializer, so the tag table must already hold index 3 when this component
-    /// is created.
+    /// Runs as a field initializer, so the tag table must already hold the player tag when this
+    /// component is created.
     /// </summary>
-    private string playerTag = Singleton<TagType>.instance.tagDictionary[3];
+    private string playerTag = Singleton<TagType>.instance.tagDictionary[(int)TagEnum.player];
 
     private float enterTime = 0f;
     // Start is called before the first frame update

@@ -7,12 +7,12 @@ using DG.Tweening;
 /// </summary>
 public class PlateSlide : MonoBehaviour
 {
-    string playerTag = TagType.instance.tagDictionary[3];
-    string groundTag = TagType.instance.tagDictionary[2];
-    string playerTriggerTag = TagType.instance.tagDictionary[7];
+    string playerTag = TagType.instance.tagDictionary[(int)TagEnum.player];
+    string groundTag = TagType.instance.tagDictionary[(int)TagEnum.ground];
+    string playerTriggerTag = TagType.instance.tagDictionary[(int)TagEnum.playerTouch];
 
-    string platformTag = TagType.instance.tagDictionary[1];
-    string wallTag = TagType.instance.tagDictionary[8];
+    string platformTag = TagType.instance.tagDictionary[(int)TagEnum.platform];
+    string wallTag = TagType.instance.tagDictionary[(int)TagEnum.wall];
 
     [Header("滑动速度")]
     [SerializeField]

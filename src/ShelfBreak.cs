@@ -9,7 +9,7 @@ using UnityEngine;
 /// </summary>
 public class ShelfBreak : MonoBehaviour
 {
-    string playerTag = TagType.instance.tagDictionary[3];
+    string playerTag = TagType.instance.tagDictionary[(int)TagEnum.player];
 
     [Header("破碎条件")]
     [SerializeField]

@@ -23,7 +23,7 @@ public class ShelfBreakByEvent : MonoBehaviour
     [SerializeField]
     private List<GameObject> breakPlat;
 
-    private string playerTag = Singleton<TagType>.instance.tagDictionary[3];
+    private string playerTag = Singleton<TagType>.instance.tagDictionary[(int)TagEnum.player];
     // Start is called before the first frame update
     void Start()
     {

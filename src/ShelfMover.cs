@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class ShelfMover : MonoBehaviour
 {
-    string playerTag = TagType.instance.tagDictionary[3];
+    string playerTag = TagType.instance.tagDictionary[(int)TagEnum.player];
 
     [Header("平台移动方式")]
     [SerializeField]

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class SpotLightSetting : MonoBehaviour
 {
-    string playerTag = TagType.instance.tagDictionary[3];
+    string playerTag = TagType.instance.tagDictionary[(int)TagEnum.player];
 
     [Header("聚光灯组件")]
     [SerializeField]

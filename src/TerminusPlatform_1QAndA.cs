@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Only the platform whose own object is broadcast reacts. Its trigger gets tag index 4 when
-/// correct and index 2 when incorrect.
+/// Only the platform whose own object is broadcast reacts. Its trigger gets the finish tag when
+/// correct and the ground tag when incorrect.
 /// </summary>
 public class TerminusPlatform_1QAndA : MonoBehaviour
 {
@@ -15,7 +15,7 @@ public class TerminusPlatform_1QAndA : MonoBehaviour
         if (obj == this.gameObject)
         {
             
-            trigger.tag = Singleton<TagType>.instance.tagDictionary[4];
+            trigger.tag = Singleton<TagType>.instance.tagDictionary[(int)TagEnum.finish];
         }
         
     }
@@ -24,7 +24,7 @@ public class TerminusPlatform_1QAndA : MonoBehaviour
     {
         if (obj == this.gameObject)
         {
-            trigger.tag = Singleton<TagType>.instance.tagDictionary[2];
+            trigger.tag = Singleton<TagType>.instance.tagDictionary[(int)TagEnum.ground];
         }
     }
     

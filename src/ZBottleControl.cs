@@ -53,14 +53,14 @@ public class ZBottleControl : MonoBehaviour
     [SerializeField,Header("旋转碰撞时的弹力")]
     private float rotateBoundForce;
 
-    private string platformTag = Singleton<TagType>.instance.tagDictionary[1];
+    private string platformTag = Singleton<TagType>.instance.tagDictionary[(int)TagEnum.platform];
 
-    private string groundTag = Singleton<TagType>.instance.tagDictionary[2];
+    private string groundTag = Singleton<TagType>.instance.tagDictionary[(int)TagEnum.ground];
 
-    private string finishPlatformTag = Singleton<TagType>.instance.tagDictionary[4];
+    private string finishPlatformTag = Singleton<TagType>.instance.tagDictionary[(int)TagEnum.finish];
 
-    private string playerTag = Singleton<TagType>.instance.tagDictionary[3];
-    private string playerTriggerTag = Singleton<TagType>.instance.tagDictionary[7];
+    private string playerTag = Singleton<TagType>.instance.tagDictionary[(int)TagEnum.player];
+    private string playerTriggerTag = Singleton<TagType>.instance.tagDictionary[(int)TagEnum.playerTouch];
 
     private float firstJumpAngle;
     private float secondJumpAngle;
