@@ -121,7 +121,7 @@ public static class Program
             case "events": Console.WriteLine("analytics: " + string.Join(" | ", Umeng.Analytics.events.Where(e => !e.StartsWith("AA:")).Append("AA x" + Umeng.Analytics.events.Count(e => e.StartsWith("AA:"))))); break;
             case "event":
                 var channel = typeof(EventManager).GetField(words[1]).GetValue(null);
-                channel.GetType().GetMethod("BoradCastEvent").Invoke(channel, new object[0]);
+                channel.GetType().GetMethod("BroadcastEvent").Invoke(channel, new object[0]);
                 Frames(0);
                 break;
             case "roots": foreach (var r in Engine.Roots.Where(r => r.name != "Prefabs")) Console.WriteLine(Describe(r)); break;

@@ -40,7 +40,7 @@ public class ArmChairFall : MonoBehaviour
         {
             DebugHelper.Log("椅子被撞");
 
-            EventManager.ArmShairFallDown.BoradCastEvent();
+            EventManager.ArmShairFallDown.BroadcastEvent();
             ArmShairFallDown();
             isTrigger = true;
         }

@@ -25,7 +25,7 @@ public class Bathtub : MonoBehaviour
     {
         if (other.tag == playerTag)
         {
-            EventManager.BottleJumpBathtub.BoradCastEvent();
+            EventManager.BottleJumpBathtub.BroadcastEvent();
         }
     }
     #endregion

@@ -29,7 +29,7 @@ public class BookSetting : MonoBehaviour
         body = GetComponent<Rigidbody>();
         lastPos = transform.position;
         initAngule = transform.rotation.eulerAngles;
-        EventManager.SoundInit.BoradCastEvent(gameObject);
+        EventManager.SoundInit.BroadcastEvent(gameObject);
     }
 
     // Update is called once per frame
@@ -52,7 +52,7 @@ public class BookSetting : MonoBehaviour
         {
             isTouch = true;
             // Sent once, the first time movement is detected, because isTouch then stays true.
-            EventManager.BottleInterationBook.BoradCastEvent(false);
+            EventManager.BottleInterationBook.BroadcastEvent(false);
         }
     }
 
@@ -80,12 +80,12 @@ public class BookSetting : MonoBehaviour
         // Before the book has moved, touching the player broadcasts nothing.
         if (other.tag == playerTag && isTouch)
         {
-            EventManager.BottleInterationBook.BoradCastEvent(true);
+            EventManager.BottleInterationBook.BroadcastEvent(true);
         }
         //途中掉落地面
         if (other.tag == groundTag)
         {
-            EventManager.SoundPlay.BoradCastEvent(SoundClipEnum.bookFall, SoundSettingEnum.normalEffect, gameObject);
+            EventManager.SoundPlay.BroadcastEvent(SoundClipEnum.bookFall, SoundSettingEnum.normalEffect, gameObject);
         }
     }
 }

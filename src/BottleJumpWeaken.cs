@@ -16,7 +16,7 @@ public class BottleJumpWeaken : MonoBehaviour
         if (other.tag == playerTag)
         {
             DebugHelper.Log("减弱跳跃力度");
-            EventManager.BottleJumpForceWeaken.BoradCastEvent(jumpForceWeaken);
+            EventManager.BottleJumpForceWeaken.BroadcastEvent(jumpForceWeaken);
         }
     }
 }

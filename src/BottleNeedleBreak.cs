@@ -13,7 +13,7 @@ public class BottleNeedleBreak : MonoBehaviour
         if (other.tag == playerTag)
         {
             DebugHelper.Log("瓶子被扎碎");
-            EventManager.BottleNeedleBreak.BoradCastEvent();
+            EventManager.BottleNeedleBreak.BroadcastEvent();
         }
     }
 }

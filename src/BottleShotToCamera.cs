@@ -65,6 +65,6 @@ public class BottleShotToCamera : MonoBehaviour
     {
         //完成操作，关闭自己
         gameObject.SetActive(false);
-        EventManager.BottlePassFail.BoradCastEvent(BottleDeathEnum.none);
+        EventManager.BottlePassFail.BroadcastEvent(BottleDeathEnum.none);
     }
 }

@@ -22,7 +22,7 @@ public class CatusControl : MonoBehaviour
     {
         if (other.tag == playerTag)
         {
-            EventManager.BottleTouchCatus.BoradCastEvent();
+            EventManager.BottleTouchCatus.BroadcastEvent();
         }
     }
 }

@@ -18,7 +18,7 @@ public class CeiliingFan : MonoBehaviour
 
     private void Start()
     {
-        EventManager.SoundPlay.BoradCastEvent(SoundClipEnum.fans, SoundSettingEnum.loopEffect, gameObject);
+        EventManager.SoundPlay.BroadcastEvent(SoundClipEnum.fans, SoundSettingEnum.loopEffect, gameObject);
     }
 
     private void Update()
@@ -37,7 +37,7 @@ public class CeiliingFan : MonoBehaviour
     {
         if (other.tag == playerTag)
         {
-            EventManager.BottleFlyToCamera.BoradCastEvent();
+            EventManager.BottleFlyToCamera.BroadcastEvent();
         }
     }
 }

@@ -42,7 +42,7 @@ public class ChallengeSceneControl
 
     public void ChallengeSceneQuit(ChallengeLevelEnum e)
     {
-        EventManager.QuitChallengeScene.BoradCastEvent(e);
+        EventManager.QuitChallengeScene.BroadcastEvent(e);
         _bottle.SetActive(false);
         _factory.RoomHide();
         ClockService.instance.EndTimeing(ClockEnum.text);

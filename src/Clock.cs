@@ -179,7 +179,7 @@ public class ClockService : MonoBehaviour
                     // the clock.
                     if (timeNow < 0)
                     {
-                        EventManager.CountdownClockEnding.BoradCastEvent(pair.Key);
+                        EventManager.CountdownClockEnding.BroadcastEvent(pair.Key);
                     }
 
                 }

@@ -14,7 +14,7 @@ public class ClockInGroundControl : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        EventManager.SoundInit.BoradCastEvent(gameObject);
+        EventManager.SoundInit.BroadcastEvent(gameObject);
     }
 
     // Update is called once per frame
@@ -29,7 +29,7 @@ public class ClockInGroundControl : MonoBehaviour
             DebugHelper.Log("地面钟动画");
             // Setting the bool repeatedly has no further effect, but the sound plays on every entry.
             _animator.SetBool("birdAppear", true);
-            EventManager.SoundPlay.BoradCastEvent(SoundClipEnum.clock, SoundSettingEnum.normalEffect, gameObject);
+            EventManager.SoundPlay.BroadcastEvent(SoundClipEnum.clock, SoundSettingEnum.normalEffect, gameObject);
         }
     }
 }

@@ -30,9 +30,9 @@ public class DubismShotBottle : MonoBehaviour
         if (other.collider.tag == playerTag)
         {
             DebugHelper.Log("垃圾桶反弹");
-            EventManager.DubismShotBottle.BoradCastEvent(jumpForce);
+            EventManager.DubismShotBottle.BroadcastEvent(jumpForce);
             DubismShot();
-            EventManager.BottleInertiaSetting.BoradCastEvent(0.2f, 0);
+            EventManager.BottleInertiaSetting.BroadcastEvent(0.2f, 0);
             // Retagging to index 0; the handler itself only checks the other collider's tag.
             gameObject.tag = TagType.instance.tagDictionary[0];
         }

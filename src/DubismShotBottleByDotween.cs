@@ -73,16 +73,16 @@ public class DubismShotBottleByDotween : MonoBehaviour
                 {
                     DebugHelper.Log("垃圾桶反弹");
                     // Sends the target position, arc height and duration for the player's jump.
-                    EventManager.DubismShotBottleByDotween.BoradCastEvent(jumpTrans.position, jumpHight, jumpTime);
-                    EventManager.BottleInertiaSetting.BoradCastEvent(0.2f, 0);
+                    EventManager.DubismShotBottleByDotween.BroadcastEvent(jumpTrans.position, jumpHight, jumpTime);
+                    EventManager.BottleInertiaSetting.BroadcastEvent(0.2f, 0);
                     isOpen = true;
                 }
                 else
                 {
                     isOpen = true;
-                    EventManager.BottleFlyToCamera.BoradCastEvent();
+                    EventManager.BottleFlyToCamera.BroadcastEvent();
                 }
-                EventManager.SoundPlay.BoradCastEvent(SoundClipEnum.shot, SoundSettingEnum.normalEffect, gameObject);
+                EventManager.SoundPlay.BroadcastEvent(SoundClipEnum.shot, SoundSettingEnum.normalEffect, gameObject);
                 DubismShot();
             }
         }

@@ -27,7 +27,7 @@ public class EventChannel<THandler> where THandler : Delegate
 
 public class EventDef : EventChannel<Action>
 {
-    public void BoradCastEvent()
+    public void BroadcastEvent()
     {
         foreach (Action handler in Handlers)
         {
@@ -38,7 +38,7 @@ public class EventDef : EventChannel<Action>
 
 public class EventDef<T> : EventChannel<Action<T>>
 {
-    public void BoradCastEvent(T arg)
+    public void BroadcastEvent(T arg)
     {
         foreach (Action<T> handler in Handlers)
         {
@@ -49,7 +49,7 @@ public class EventDef<T> : EventChannel<Action<T>>
 
 public class EventDef<T1, T2> : EventChannel<Action<T1, T2>>
 {
-    public void BoradCastEvent(T1 arg1, T2 arg2)
+    public void BroadcastEvent(T1 arg1, T2 arg2)
     {
         foreach (Action<T1, T2> handler in Handlers)
         {
@@ -60,7 +60,7 @@ public class EventDef<T1, T2> : EventChannel<Action<T1, T2>>
 
 public class EventDef<T1, T2, T3> : EventChannel<Action<T1, T2, T3>>
 {
-    public void BoradCastEvent(T1 arg1, T2 arg2, T3 arg3)
+    public void BroadcastEvent(T1 arg1, T2 arg2, T3 arg3)
     {
         foreach (Action<T1, T2, T3> handler in Handlers)
         {

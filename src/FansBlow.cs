@@ -23,7 +23,7 @@ public class FansBlow : MonoBehaviour
 
     private void Start()
     {
-        EventManager.SoundPlay.BoradCastEvent(SoundClipEnum.fans, SoundSettingEnum.loopEffect, gameObject);
+        EventManager.SoundPlay.BroadcastEvent(SoundClipEnum.fans, SoundSettingEnum.loopEffect, gameObject);
         // blowDir true means left, which maps to -1.
         if (blowDir)
         {
@@ -53,7 +53,7 @@ public class FansBlow : MonoBehaviour
         {
             // Sent every physics step while the player is inside, so the total push grows with the
             // time spent there.
-            EventManager.FansBlowBottle.BoradCastEvent(blowForce, dir);
+            EventManager.FansBlowBottle.BroadcastEvent(blowForce, dir);
         }
     }
 }

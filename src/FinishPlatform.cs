@@ -24,7 +24,7 @@ public class FinishPlatform : MonoBehaviour
             // Depends on the scene having an object named Canvas with at least five children.
             GameObject.Find("Canvas").transform.GetChild(4).gameObject.SetActive(true);
             PlayerPrefs.SetString("redpacketType", "通关");
-            EventManager.SoundPlay.BoradCastEvent(SoundClipEnum.bottleFinish, SoundSettingEnum.globalTrigger, gameObject);
+            EventManager.SoundPlay.BroadcastEvent(SoundClipEnum.bottleFinish, SoundSettingEnum.globalTrigger, gameObject);
         }
     }
 

@@ -33,7 +33,7 @@ public class GreenHandSceneControl
 
     public void GreenHandSceneQuit()
     {
-        EventManager.QuitGreenHandScene.BoradCastEvent();
+        EventManager.QuitGreenHandScene.BroadcastEvent();
         _factory.GameObjectDestory(_scene);
         _bottle.SetActive(false);
     }

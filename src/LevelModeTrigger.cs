@@ -72,7 +72,7 @@ public class LevelModeTrigger : MonoBehaviour
         // inside.
         if (other.tag == playerTag && Time.time - enterTime > 0.5f)
         {
-            Boracast();
+            Broadcast();
         }
     }
 
@@ -80,23 +80,23 @@ public class LevelModeTrigger : MonoBehaviour
     /// Only the first set flag acts, checked in the order green hand, random, normal, challenge,
     /// main.
     /// </summary>
-    private void Boracast()
+    private void Broadcast()
     {
          if (isGreenHandScene == true)
         {
-            EventManager.EnterGreenHandScene.BoradCastEvent();
+            EventManager.EnterGreenHandScene.BroadcastEvent();
             return;
         }
          
         if (isRandom == true)
         {
-            EventManager.EnterRandomScene.BoradCastEvent(_randomLevelEnum);
+            EventManager.EnterRandomScene.BroadcastEvent(_randomLevelEnum);
             return;
         }
 
         if (isNormal == true)
         {
-            EventManager.EnterNormalScene.BoradCastEvent();
+            EventManager.EnterNormalScene.BroadcastEvent();
             // Ads are loaded only when none is held yet.
             if (Example.instance.rewardAd == null)
             {
@@ -127,13 +127,13 @@ public class LevelModeTrigger : MonoBehaviour
         
         if (isChallenge == true)
         {
-            EventManager.EnterChallengeScene.BoradCastEvent(_challengeLevelEnum);
+            EventManager.EnterChallengeScene.BroadcastEvent(_challengeLevelEnum);
             return;
         }
         
         if (isMain == true)
         {
-            EventManager.EnterMainUiScene.BoradCastEvent(_mainSceneEnum);
+            EventManager.EnterMainUiScene.BroadcastEvent(_mainSceneEnum);
             return;
         }
 

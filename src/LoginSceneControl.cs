@@ -35,7 +35,7 @@ public class LoginSceneControl
         // On leaving, the login camera is retagged as main.
         _loginCamera.tag =  Singleton<TagType>.instance.tagDictionary[(int)TagEnum._MainCamera];
         _loginSceneObject.SetActive(false);
-        EventManager.QuitLoginScene.BoradCastEvent();
+        EventManager.QuitLoginScene.BroadcastEvent();
     }
 
     

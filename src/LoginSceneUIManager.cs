@@ -25,7 +25,7 @@ public class LoginSceneUIManager : MonoBehaviour
     public void WeChatLoginBtnPush()
     {
         // Only broadcasts; any login handling listens on EventManager.
-        EventManager.WeChatLoginPush.BoradCastEvent();
+        EventManager.WeChatLoginPush.BroadcastEvent();
     }
     /// <summary>
     /// 功能：游客登录按键按下
@@ -33,7 +33,7 @@ public class LoginSceneUIManager : MonoBehaviour
     public void VIsitorLoginBtnPush()
     {
         // Same pattern as WeChat login, on the visitor event.
-        EventManager.VisitorLoginPush.BoradCastEvent();
+        EventManager.VisitorLoginPush.BroadcastEvent();
     }
     /// <summary>
     /// 功能：隐藏登录界面

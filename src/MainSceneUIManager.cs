@@ -13,31 +13,31 @@ public class MainSceneUIManager : MonoBehaviour
 
     public void NormalLevelBtnPush()
     {
-        EventManager.NormalLevelBtnPush.BoradCastEvent();
+        EventManager.NormalLevelBtnPush.BroadcastEvent();
         DebugHelper.Log("进入闯关模式");
     }
 
     public void RandomLevelBtnPush()
     {
-        EventManager.RandomLevelBtnPush.BoradCastEvent();
+        EventManager.RandomLevelBtnPush.BroadcastEvent();
         DebugHelper.Log("进入无限订单模式");
     }
 
     public void QAndALevelBtnPush()
     {
-        EventManager.QAndALevelBtnPush.BoradCastEvent();
+        EventManager.QAndALevelBtnPush.BroadcastEvent();
         DebugHelper.Log("进入答题模式");
     }
 
     public void GreenHandLevelBtnPush()
     {
-        EventManager.GreenHandBtnPush.BoradCastEvent();
+        EventManager.GreenHandBtnPush.BroadcastEvent();
         DebugHelper.Log("进入教学模式");
     }
     
     public void ExitBtnPush()
     {
-        EventManager.ExitBtnPush.BoradCastEvent();
+        EventManager.ExitBtnPush.BroadcastEvent();
         DebugHelper.Log("退出游戏");
     }
 

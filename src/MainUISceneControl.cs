@@ -25,7 +25,7 @@ public class MainUISceneControl
     public void LevelFail(MainSceneEnum e)
 
     {
-        EventManager.EnterMainUiScene.BoradCastEvent(e);
+        EventManager.EnterMainUiScene.BroadcastEvent(e);
     }
 
     public void MainUISceneEnter(MainSceneEnum e)
@@ -44,7 +44,7 @@ public class MainUISceneControl
 
     public void MainUISceneQuit(MainSceneEnum e)
     {
-        EventManager.QuitMainUiScene.BoradCastEvent(e);
+        EventManager.QuitMainUiScene.BroadcastEvent(e);
         _factory.GameObjectDestory(_scene);
         _bottle.SetActive(false);
     }

@@ -35,7 +35,7 @@ public class PlateSlide : MonoBehaviour
         // Overwrites the serialized field, so the third child must carry a TriggerDetection.
         stopTrigger = gameObject.transform.GetChild(2).GetComponent<TriggerDetection>();
         stopTrigger.TriggerEnterDetection += StopTriggerFunc;
-        EventManager.SoundInit.BoradCastEvent(gameObject);
+        EventManager.SoundInit.BroadcastEvent(gameObject);
     }
 
     // Update is called once per frame
@@ -59,11 +59,11 @@ public class PlateSlide : MonoBehaviour
             else
             {
                 isBeginMove = true;
-                EventManager.SkateboardSlide.BoradCastEvent(gameObject);
+                EventManager.SkateboardSlide.BroadcastEvent(gameObject);
             }
             if (isBound == false)
             {
-                EventManager.SoundPlay.BoradCastEvent(SoundClipEnum.skateboard, SoundSettingEnum.loopEffect, gameObject);
+                EventManager.SoundPlay.BroadcastEvent(SoundClipEnum.skateboard, SoundSettingEnum.loopEffect, gameObject);
             }
         }
     }
@@ -77,7 +77,7 @@ public class PlateSlide : MonoBehaviour
             DebugHelper.Log("滑板撞到物体" + e.ToString());
             isBound = true;
             isBeginMove = false;
-            EventManager.SoundStop.BoradCastEvent(gameObject);
+            EventManager.SoundStop.BroadcastEvent(gameObject);
         }
     }
 
@@ -86,7 +86,7 @@ public class PlateSlide : MonoBehaviour
         if (other.tag == playerTag)
         {
             // Leaving releases the player from the board.
-            EventManager.BottleCancelFather.BoradCastEvent();
+            EventManager.BottleCancelFather.BroadcastEvent();
         }
     }
 

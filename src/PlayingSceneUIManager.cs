@@ -45,7 +45,7 @@ public class PlayingSceneUIManager : MonoBehaviour
 
     public void ButtonPush()
     {
-        EventManager.NextBtnPush.BoradCastEvent();
+        EventManager.NextBtnPush.BroadcastEvent();
         if (PlayerPrefs.GetString("ShowExpressFeedAd") != "OFF")
         {
             //广告关闭回调
@@ -55,7 +55,7 @@ public class PlayingSceneUIManager : MonoBehaviour
 
     public void ExitBtnPush()
     {
-        EventManager.ReturnMainUIPush.BoradCastEvent();
+        EventManager.ReturnMainUIPush.BroadcastEvent();
         if (PlayerPrefs.GetString("ShowExpressFeedAd") != "OFF")
         {
             //Banner广告关闭回调

@@ -187,7 +187,7 @@ public class QAndAManager : MonoBehaviour
         // Platform order follows the dictionary's enumeration.
         int correctPlatNum = Random.Range(0, num * 100) / 100;
         int inCorrectNum = 0;
-        EventManager.QAndACorrectSetting.BoradCastEvent(plat[correctPlatNum]);
+        EventManager.QAndACorrectSetting.BroadcastEvent(plat[correctPlatNum]);
         DebugHelper.Log("正确平台" + plat[correctPlatNum].name);
         room.qAndADic[plat[correctPlatNum]].GetComponent<TextMeshPro>().text = q.correctAnswer[0];
         
@@ -200,7 +200,7 @@ public class QAndAManager : MonoBehaviour
         {
             inCorrectNum = 0;
         }
-        EventManager.QAndAInCorrectSetting.BoradCastEvent(plat[inCorrectNum]);
+        EventManager.QAndAInCorrectSetting.BroadcastEvent(plat[inCorrectNum]);
         DebugHelper.Log("错误平台" + plat[inCorrectNum].name);
         room.qAndADic[plat[inCorrectNum]].GetComponent<TextMeshPro>().text = q.inCorrectAnswer[0];
     }

@@ -37,7 +37,7 @@ public class QAndATrigger : MonoBehaviour
         {
             // Broadcasts first, so handlers write the question and answers before the objects are
             // activated.
-            EventManager.QAndAQuestionTrigger.BoradCastEvent(_roomDef, this.gameObject);
+            EventManager.QAndAQuestionTrigger.BroadcastEvent(_roomDef, this.gameObject);
 
             DebugHelper.Log("显示题目");
             _roomDef.question.gameObject.SetActive(true);

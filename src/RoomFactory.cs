@@ -151,7 +151,7 @@ public class RoomFactory : MonoBehaviour
         currentRoomEndPos = TerminusRoom.EndPointPos;
         
         //通知目前的答题点数量的当前剩余
-        EventManager.QAndAInitSetting.BoradCastEvent(rooms);
+        EventManager.QAndAInitSetting.BroadcastEvent(rooms);
         
         
         // 归位空房间

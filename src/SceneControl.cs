@@ -54,12 +54,12 @@ public class SceneControl
         if (SceneDataService<int>.SceneDataGet(SceneEnum.greenHandScene) == 0)
         {
             sceneState = SceneEnum.greenHandScene;
-            EventManager.EnterGreenHandScene.BoradCastEvent();
+            EventManager.EnterGreenHandScene.BroadcastEvent();
         }
         else
         {
             sceneState = SceneEnum.mainScene;
-            EventManager.EnterMainUiScene.BoradCastEvent(mainSceneState);
+            EventManager.EnterMainUiScene.BroadcastEvent(mainSceneState);
         }
     }
 
@@ -92,7 +92,7 @@ public class SceneControl
         }
         else if (sceneState == SceneEnum.textScene)
         {
-            EventManager.EnterMainUiScene.BoradCastEvent(mainSceneState);
+            EventManager.EnterMainUiScene.BroadcastEvent(mainSceneState);
         }
         // randomLevelState is not set here; it becomes true only on entering the main menu, so
         // random levels get rerolled only via the menu or LevelFinish.
@@ -145,14 +145,14 @@ public class SceneControl
     {
         DebugHelper.LogWarning("伪微信登录");
         _loginSceneControl.QuitLoginScene();
-        EventManager.EnterMainUiScene.BoradCastEvent(mainSceneState);
+        EventManager.EnterMainUiScene.BroadcastEvent(mainSceneState);
     }
 
     private void VisitorLogin()
     {
         DebugHelper.LogWarning("伪访客登录");
         _loginSceneControl.QuitLoginScene();
-        EventManager.EnterMainUiScene.BoradCastEvent(mainSceneState);
+        EventManager.EnterMainUiScene.BroadcastEvent(mainSceneState);
     }
 
 
@@ -166,38 +166,38 @@ public class SceneControl
         {
             if (greenHandLevelState)
             {
-                EventManager.EnterMainUiScene.BoradCastEvent(mainSceneState);
+                EventManager.EnterMainUiScene.BroadcastEvent(mainSceneState);
             }
             else
             {
-                EventManager.EnterGreenHandScene.BoradCastEvent();
+                EventManager.EnterGreenHandScene.BroadcastEvent();
             }
         }
         else if (sceneState == SceneEnum.normalLevelScene)
         {
-            EventManager.EnterNormalScene.BoradCastEvent();
+            EventManager.EnterNormalScene.BroadcastEvent();
         }
         else if (sceneState == SceneEnum.randomLevelScene)
         {
-            EventManager.EnterRandomScene.BoradCastEvent(randomSceneState);
+            EventManager.EnterRandomScene.BroadcastEvent(randomSceneState);
         }
         else if (sceneState == SceneEnum.qAndALevelScene)
         {
-            EventManager.EnterQAndAScene.BoradCastEvent();
+            EventManager.EnterQAndAScene.BroadcastEvent();
         }
         else if (sceneState == SceneEnum.mainScene)
         {
-            EventManager.EnterMainUiScene.BoradCastEvent(mainSceneState);
+            EventManager.EnterMainUiScene.BroadcastEvent(mainSceneState);
         }
         else if (sceneState == SceneEnum.challengeLevelScene)
         {
             if (challengelevelState)
             {
-                EventManager.EnterMainUiScene.BoradCastEvent(mainSceneState);
+                EventManager.EnterMainUiScene.BroadcastEvent(mainSceneState);
             }
             else
             {
-                EventManager.EnterChallengeScene.BoradCastEvent(challengeSceneState);
+                EventManager.EnterChallengeScene.BroadcastEvent(challengeSceneState);
             }
         }
         else if (sceneState == SceneEnum.textScene)
@@ -205,7 +205,7 @@ public class SceneControl
         }
         else
         {
-            EventManager.EnterMainUiScene.BoradCastEvent(mainSceneState);
+            EventManager.EnterMainUiScene.BroadcastEvent(mainSceneState);
         }
     }
 

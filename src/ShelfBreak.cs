@@ -97,7 +97,7 @@ public class ShelfBreak : MonoBehaviour
         // Checked after the delay, so the player is only told if they are still standing there.
         if (isStand == true)
         {
-            EventManager.ShelfBreak.BoradCastEvent(breakTime);
+            EventManager.ShelfBreak.BroadcastEvent(breakTime);
         }
         _animator.SetBool("shelfBreak", true);
     }

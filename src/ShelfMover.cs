@@ -134,7 +134,7 @@ public class ShelfMover : MonoBehaviour
     {
         if (other.tag == playerTag)
         {
-            EventManager.ShelfMove.BoradCastEvent(gameObject);
+            EventManager.ShelfMove.BroadcastEvent(gameObject);
 
             if (moveEnum == PlatformMoveEnum.triggerSingleMove)
             {
@@ -151,7 +151,7 @@ public class ShelfMover : MonoBehaviour
     {
         if (other.tag == playerTag)
         {
-            EventManager.BottleCancelFather.BoradCastEvent();
+            EventManager.BottleCancelFather.BroadcastEvent();
         }
     }
 

@@ -26,7 +26,7 @@ public class SpotLightSetting : MonoBehaviour
         {
             _light.gameObject.SetActive(false);
         }
-        EventManager.SoundInit.BoradCastEvent(gameObject);
+        EventManager.SoundInit.BroadcastEvent(gameObject);
     }
 
     // Update is called once per frame
@@ -42,7 +42,7 @@ public class SpotLightSetting : MonoBehaviour
         {
             _light.gameObject.SetActive(true);
             DebugHelper.Log("聚光灯启动");
-            EventManager.SoundPlay.BoradCastEvent(SoundClipEnum.lightTriggerLow, SoundSettingEnum.normalEffect, gameObject);
+            EventManager.SoundPlay.BroadcastEvent(SoundClipEnum.lightTriggerLow, SoundSettingEnum.normalEffect, gameObject);
         }
     }
 }

@@ -15,21 +15,21 @@ public class TextSceneUIManager : MonoBehaviour
 
     public void TextBtnPush()
     {
-        EventManager.EnterTextScene.BoradCastEvent();
+        EventManager.EnterTextScene.BroadcastEvent();
     }
 
     public void NormalLevelSelectPush()
     {
         var num = levelNumber.text;
         
-        EventManager.NormalLevelSelect.BoradCastEvent(int.Parse(num) - 1);
+        EventManager.NormalLevelSelect.BroadcastEvent(int.Parse(num) - 1);
 
     }
 
     public void NormalLevelSelectPushQAndA()
     {
         var num = levelNumberQAndA.text;
-        EventManager.QAndALevelSelect.BoradCastEvent(int.Parse(num) - 1);
+        EventManager.QAndALevelSelect.BroadcastEvent(int.Parse(num) - 1);
 
     }
 }

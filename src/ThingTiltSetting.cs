@@ -38,7 +38,7 @@ public class ThingTiltSetting : MonoBehaviour
     {
         _collider = GetComponent<BoxCollider>();
         trigger.TriggerEnterDetection += TiltTrigger;
-        EventManager.SoundInit.BoradCastEvent(this.gameObject);
+        EventManager.SoundInit.BroadcastEvent(this.gameObject);
     }
 
     // Update is called once per frame
@@ -71,7 +71,7 @@ public class ThingTiltSetting : MonoBehaviour
                 .OnKill(KillAction);
             DebugHelper.Log("开始倾斜");
 
-            EventManager.SoundPlay.BoradCastEvent(SoundClipEnum.shelfTilt, SoundSettingEnum.normalEffect, this.gameObject);
+            EventManager.SoundPlay.BroadcastEvent(SoundClipEnum.shelfTilt, SoundSettingEnum.normalEffect, this.gameObject);
         }
     }
 

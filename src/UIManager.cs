@@ -73,7 +73,7 @@ public class UIManager
     private void NormalLevelBtnPush()
     {
         sceneState = SceneEnum.normalLevelScene;
-        EventManager.EnterNormalScene.BoradCastEvent();
+        EventManager.EnterNormalScene.BroadcastEvent();
         _mainSceneUiManager.HideMainUI();
         _playingSceneUiManager.UiControl(false,false,true,false,true,true);
     }
@@ -88,7 +88,7 @@ public class UIManager
     private void QAndALevelBtnPush()
     {
         sceneState = SceneEnum.qAndALevelScene;
-        EventManager.EnterQAndAScene.BoradCastEvent();
+        EventManager.EnterQAndAScene.BroadcastEvent();
         _mainSceneUiManager.HideMainUI();
         _playingSceneUiManager.UiControl(false,false,true,false,false,true);
     }
@@ -96,7 +96,7 @@ public class UIManager
     private void GreenHandBtnPush()
     {
         sceneState = SceneEnum.greenHandScene;
-        EventManager.EnterGreenHandScene.BoradCastEvent();
+        EventManager.EnterGreenHandScene.BroadcastEvent();
     }
 
     private void ExitBtnPush()
@@ -107,7 +107,7 @@ public class UIManager
     private void ReturnMainUiPush()
     {
         sceneState = SceneEnum.mainScene;
-        EventManager.EnterMainUiScene.BoradCastEvent(MainSceneEnum.enterScene);
+        EventManager.EnterMainUiScene.BroadcastEvent(MainSceneEnum.enterScene);
     }
 
     private void LevelFinish()
@@ -149,13 +149,13 @@ public class UIManager
 
     private void WeChatLogin()
     {
-        EventManager.WeChatLogin.BoradCastEvent();
+        EventManager.WeChatLogin.BroadcastEvent();
         _loginSceneUiManager.LoginUiHide();
     }
 
     private void VisitorLogin()
     {
-        EventManager.VisitorLogin.BoradCastEvent();
+        EventManager.VisitorLogin.BroadcastEvent();
         _loginSceneUiManager.LoginUiHide();
     }
 

@@ -243,7 +243,7 @@ public class ZBottleControl : MonoBehaviour
                 if (inPlatform)
                 {
                     //清理掉瓶子的动态地形加载和移除
-                    EventManager.BottleRemoveDynamicState.BoradCastEvent();
+                    EventManager.BottleRemoveDynamicState.BroadcastEvent();
 
                     inFirstJump = true;
                     inFirstRotate = true;
@@ -274,7 +274,7 @@ public class ZBottleControl : MonoBehaviour
                 }
                 // Broadcast on every accepted press, including an air press with no second jump
                 // available.
-                EventManager.BottleInertiaSetting.BoradCastEvent(moveSpeedWeak, rotateSpeedWeak);
+                EventManager.BottleInertiaSetting.BroadcastEvent(moveSpeedWeak, rotateSpeedWeak);
             }
         }
     }

@@ -71,7 +71,7 @@ public class ZBottleInteration : MonoBehaviour
         if (isFinishGame == -1)
         {
             
-            EventManager.LevelFinish.BoradCastEvent();
+            EventManager.LevelFinish.BroadcastEvent();
             isFinishGame = 1;
             Debug.Log("第 " + (PlayerPrefs.GetInt("Level") + 1) + " 关通关成功");
             Umeng.Analytics.Event("level_success", "第 " + (PlayerPrefs.GetInt("Level") + 1) + " 关通关成功");
@@ -89,8 +89,8 @@ public class ZBottleInteration : MonoBehaviour
             gameObject.SetActive(false);
             isFinishGame = 0;
 
-            EventManager.BottleRemoveDynamicState.BoradCastEvent();
-            EventManager.BottlePassFail.BoradCastEvent(BottleDeathEnum.none);
+            EventManager.BottleRemoveDynamicState.BroadcastEvent();
+            EventManager.BottlePassFail.BroadcastEvent(BottleDeathEnum.none);
             Debug.Log("第 " + (PlayerPrefs.GetInt("Level") + 1) + " 关闯关失败");
             Umeng.Analytics.Event("failed_level", "第 " + (PlayerPrefs.GetInt("Level") + 1) + " 关闯关失败");
         }
@@ -169,7 +169,7 @@ public class ZBottleInteration : MonoBehaviour
             // Unlike PassFail, these failure paths do not set isFinishGame or send the analytics
             // event.
             gameObject.SetActive(false);
-            EventManager.BottlePassFail.BoradCastEvent(BottleDeathEnum.none);
+            EventManager.BottlePassFail.BroadcastEvent(BottleDeathEnum.none);
         }
     }
     /// <summary>
@@ -178,7 +178,7 @@ public class ZBottleInteration : MonoBehaviour
     void BottleTieBreak()
     {
         gameObject.SetActive(false);
-        EventManager.BottlePassFail.BoradCastEvent(BottleDeathEnum.none);
+        EventManager.BottlePassFail.BroadcastEvent(BottleDeathEnum.none);
     }
     /// <summary>
     /// 瓶子摔进浴缸
@@ -186,7 +186,7 @@ public class ZBottleInteration : MonoBehaviour
     void BottleJumpBathtub()
     {
         gameObject.SetActive(false);
-        EventManager.BottlePassFail.BoradCastEvent(BottleDeathEnum.none);
+        EventManager.BottlePassFail.BroadcastEvent(BottleDeathEnum.none);
         DebugHelper.Log("瓶子掉进浴缸");
     }
 
@@ -206,7 +206,7 @@ public class ZBottleInteration : MonoBehaviour
     void BottleShotByDubism(Vector3 force)
     {
         DebugHelper.Log("瓶子被垃圾桶弹飞");
-        EventManager.BottleRemoveDynamicState.BoradCastEvent();
+        EventManager.BottleRemoveDynamicState.BroadcastEvent();
         // The push is a velocity change scaled by deltaTime, so its size depends on the frame
         // rate.
         bottleBody.AddForce(force * Time.deltaTime,ForceMode.VelocityChange);
@@ -236,14 +236,14 @@ public class ZBottleInteration : MonoBehaviour
     void BottleTouchCatus()
     {
         gameObject.SetActive(false);
-        EventManager.BottlePassFail.BoradCastEvent(BottleDeathEnum.none);
+        EventManager.BottlePassFail.BroadcastEvent(BottleDeathEnum.none);
         DebugHelper.Log("瓶子碰到仙人掌");
     }
 
     void BottleTouchCeilingFan()
     {
         gameObject.SetActive(false);
-        EventManager.BottlePassFail.BoradCastEvent(BottleDeathEnum.none);
+        EventManager.BottlePassFail.BroadcastEvent(BottleDeathEnum.none);
     }
 
     /// <summary>

@@ -43,7 +43,7 @@ public class NormalSceneControl
 
     public void NormalSceneQuit()
     {
-        EventManager.QuitNormalScene.BoradCastEvent();
+        EventManager.QuitNormalScene.BroadcastEvent();
         _bottle.SetActive(false);
         _factory.RoomHide();
         ClockService.instance.EndTimeing(ClockEnum.text);
@@ -58,7 +58,7 @@ public class NormalSceneControl
         NormalSceneMake();
         _bottle.SetActive(true);
         if (e != SceneEnum.normalLevelScene)
-        EventManager.SoundPlay.BoradCastEvent(SoundClipEnum.inGame, SoundSettingEnum.playSceneBGM, gameFramework);
+        EventManager.SoundPlay.BroadcastEvent(SoundClipEnum.inGame, SoundSettingEnum.playSceneBGM, gameFramework);
         // Counting-up mode; if the text clock is still running, BeginTimeing logs an error and
         // leaves it as it is.
         ClockService.instance.BeginTimeing(ClockEnum.text, false);

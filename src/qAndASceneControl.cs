@@ -40,7 +40,7 @@ public class QAndASceneControl
 
     public void QAndAlSceneQuit()
     {
-        EventManager.QuitQAndAScene.BoradCastEvent();
+        EventManager.QuitQAndAScene.BroadcastEvent();
         _bottle.SetActive(false);
         _factory.RoomHide();
     }

@@ -81,7 +81,7 @@ public class RandomSceneControl
 
     public void RandomSceneQuit(RandomLevelEnum e)
     {
-        EventManager.QuitRandomScene.BoradCastEvent(e);
+        EventManager.QuitRandomScene.BroadcastEvent(e);
         _bottle.SetActive(false);
         _factory.RoomHide();
         ClockService.instance.EndTimeing(ClockEnum.text);
