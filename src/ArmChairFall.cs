@@ -40,13 +40,13 @@ public class ArmChairFall : MonoBehaviour
         {
             DebugHelper.Log("椅子被撞");
 
-            EventManager.ArmShairFallDown.BroadcastEvent();
-            ArmShairFallDown();
+            EventManager.ArmChairFallDown.BroadcastEvent();
+            ArmChairFallDown();
             isTrigger = true;
         }
     }
 
-    private void ArmShairFallDown()
+    private void ArmChairFallDown()
     {
         chairFall = bodyTrans.DOLocalRotate(targetAngle, rotateTime, RotateMode.Fast);
         chairFall.SetAutoKill(false);

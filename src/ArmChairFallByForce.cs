@@ -41,7 +41,7 @@ public class ArmChairFallByForce : MonoBehaviour
     {
         if (other.tag == playerTag)
         {
-            EventManager.ArmShairFallDown.BroadcastEvent();
+            EventManager.ArmChairFallDown.BroadcastEvent();
         }
         DebugHelper.Log("椅子受力");
         // As a velocity change the push ignores mass, so the speed added is the direction times

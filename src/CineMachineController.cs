@@ -32,12 +32,12 @@ public class CineMachineController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        TopCameraChance();
+        TopCameraChange();
     }
     /// <summary>
     /// 相机在上半区时切换
     /// </summary>
-    void TopCameraChance()
+    void TopCameraChange()
     {
         // Above a height of 100 the lower camera takes priority; this is checked every frame, so
         // priority is reasserted continually.

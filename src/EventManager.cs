@@ -108,7 +108,7 @@ public static class EventManager
     #endregion
 
     #region 瓶子交互
-    public static readonly EventDef ArmShairFallDown = new EventDef();
+    public static readonly EventDef ArmChairFallDown = new EventDef();
     public static readonly EventDef BottleCancelFather = new EventDef();
     public static readonly EventDef BottleFlyToCamera = new EventDef();
     public static readonly EventDef BottleJumpBathtub = new EventDef();

@@ -34,7 +34,7 @@ public class GreenHandSceneControl
     public void GreenHandSceneQuit()
     {
         EventManager.QuitGreenHandScene.BroadcastEvent();
-        _factory.GameObjectDestory(_scene);
+        _factory.GameObjectDestroy(_scene);
         _bottle.SetActive(false);
     }
 

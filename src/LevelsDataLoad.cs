@@ -28,7 +28,7 @@ public class LevelsDataLoad
     /// <summary>
     /// Resources.Load takes paths without an extension, so this is only added for Save.
     /// </summary>
-    private const string ure = ".json";
+    private const string extension = ".json";
 
     /// <summary>
     /// Overwrites the file with one JSON object per line, the format Load reads. Unsupported scene
@@ -40,12 +40,12 @@ public class LevelsDataLoad
         if (type == SceneEnum.randomLevelScene)
         {
             //写入文件，有则覆盖
-            writer = File.CreateText(head + randomLevelName + ure);
+            writer = File.CreateText(head + randomLevelName + extension);
         }
         else if (type == SceneEnum.normalLevelScene)
         {
             //写入文件，有则覆盖
-            writer = File.CreateText(head + normalLevelName + ure);
+            writer = File.CreateText(head + normalLevelName + extension);
         }
         else
         {

@@ -45,7 +45,7 @@ public class MainUISceneControl
     public void MainUISceneQuit(MainSceneEnum e)
     {
         EventManager.QuitMainUiScene.BroadcastEvent(e);
-        _factory.GameObjectDestory(_scene);
+        _factory.GameObjectDestroy(_scene);
         _bottle.SetActive(false);
     }
 }

@@ -9,16 +9,16 @@ using Newtonsoft.Json;
 public class QAndADataLoad
 {
     private const string head = "Assets/Resources/";
-    private const string twoForCode = "QAndAQuestion/TwoFourCode";
+    private const string twoFourCode = "QAndAQuestion/TwoFourCode";
 
-    private const string twoForCodeInCorrect = "QAndAQuestion/TwoFourCodeIncorrect";
+    private const string twoFourCodeInCorrect = "QAndAQuestion/TwoFourCodeIncorrect";
 
-    private const string ure = ".bytes";
+    private const string extension = ".bytes";
     public static List<TwoFourCodeContainer> TwoFourCodeLoad()
     {
         
         // The Resources.Load path is relative to a Resources folder and has no extension.
-        TextAsset textAsset = Resources.Load<TextAsset>(twoForCode);
+        TextAsset textAsset = Resources.Load<TextAsset>(twoFourCode);
         if (null == textAsset)
         {
             // A missing asset yields an empty list and an error log, never null.
@@ -47,7 +47,7 @@ public class QAndADataLoad
     {
         
         // Same line-per-object format and same missing-asset handling as the answer loader above.
-        TextAsset textAsset = Resources.Load<TextAsset>(twoForCodeInCorrect);
+        TextAsset textAsset = Resources.Load<TextAsset>(twoFourCodeInCorrect);
         if (null == textAsset)
         {
             DebugHelper.LogError("加载24点答案数据错误");

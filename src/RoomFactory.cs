@@ -24,7 +24,7 @@ public class RoomFactory : MonoBehaviour
     private Dictionary<SceneEnum, int> currentLevel;
 
     /// <summary>
-    /// RoomCreate must run after the collections are created, since DatalLoad fills them.
+    /// RoomCreate must run after the collections are created, since DataLoad fills them.
     /// </summary>
     private void Awake()
     {
@@ -45,10 +45,10 @@ public class RoomFactory : MonoBehaviour
             return;
         }
 
-        DatalLoad();
+        DataLoad();
     }
 
-    private void DatalLoad()
+    private void DataLoad()
     {
         // Each scene's saved level index is read once here, and RoomsMake reads it again before
         // building.
@@ -287,7 +287,7 @@ public class RoomFactory : MonoBehaviour
     }
 
     //工厂通用方法，根据所需销毁的模型放进factory中，销毁物体
-    public void GameObjectDestory(GameObject obj)
+    public void GameObjectDestroy(GameObject obj)
     {
         Destroy(obj);
     }

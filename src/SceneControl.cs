@@ -313,7 +313,7 @@ public class SceneControl
         }
         else if (sceneState == SceneEnum.qAndALevelScene)
         {
-            _qAndASceneControl.QAndAlSceneQuit();
+            _qAndASceneControl.QAndASceneQuit();
         }
         else if (sceneState == SceneEnum.challengeLevelScene)
         {

@@ -62,12 +62,12 @@ public class ShelfBreakByEvent : MonoBehaviour
 
     private void BreakShelf(float f)
     {
-        // Invoke looks up the method by name, so renaming SelfDestory stops this call without a
+        // Invoke looks up the method by name, so renaming SelfDestroy stops this call without a
         // compile error.
-        Invoke("SelfDestory", f);
+        Invoke("SelfDestroy", f);
     }
 
-    private void SelfDestory()
+    private void SelfDestroy()
     {
         _animator.SetBool("shelfBreak", true);
         // Walks backwards so that removing an item does not shift the ones not yet visited.

@@ -48,7 +48,7 @@ public class CameraSpecialEffect
     #endregion
 
     #region 特殊光效项目
-    public GameObject ligth;
+    public GameObject light;
     #endregion
 
     public CameraSpecialEffect()

@@ -109,7 +109,7 @@ public class ZBottleInteration : MonoBehaviour
     /// <summary>
     /// 瓶子被滑板滑走
     /// </summary>
-    void SkatebroadSlide(GameObject father)
+    void SkateboardSlide(GameObject father)
     {
 
         // Motion is cleared before parenting so the bottle rides the skateboard and does not keep
@@ -197,7 +197,7 @@ public class ZBottleInteration : MonoBehaviour
         bottleBody.AddForce(new Vector3(0,f,0)*-1 , ForceMode.VelocityChange);
     }
 
-    void BottleInertiaChance(float moveWeak,float rotateWeak)
+    void BottleInertiaChange(float moveWeak,float rotateWeak)
     {
         _bottleControl._moveSpeedWeak = moveWeak;
         _bottleControl._rotateSpeedWeak = rotateWeak;
@@ -284,7 +284,7 @@ public class ZBottleInteration : MonoBehaviour
     void BottleEventHandle()
     {
         EventManager.FansBlowBottle.Subscribe(BottleBeFlow);
-        EventManager.SkateboardSlide.Subscribe(SkatebroadSlide);
+        EventManager.SkateboardSlide.Subscribe(SkateboardSlide);
         EventManager.ShelfBreak.Subscribe(ShelfBreak);
         EventManager.ShelfMove.Subscribe(ShelfMove);
         EventManager.BottleNeedleBreak.Subscribe(BottleTieBreak);
@@ -297,7 +297,7 @@ public class ZBottleInteration : MonoBehaviour
         EventManager.BottleInterationBook.Subscribe(BottleInterationBook);
         EventManager.BottleCancelFather.Subscribe(BottleCancelFather);
         EventManager.BottleRemoveDynamicState.Subscribe(BottleRemoveDynamic);
-        EventManager.BottleInertiaSetting.Subscribe(BottleInertiaChance);
+        EventManager.BottleInertiaSetting.Subscribe(BottleInertiaChange);
         EventManager.QuitNormalScene.Subscribe(SceneQuit);
         EventManager.QuitRandomScene.Subscribe(SceneQuit);
         EventManager.QuitGreenHandScene.Subscribe(SceneQuit);
@@ -311,7 +311,7 @@ public class ZBottleInteration : MonoBehaviour
     private void OnDestroy()
     {
         EventManager.FansBlowBottle.RemoveEventHandler(BottleBeFlow);
-        EventManager.SkateboardSlide.RemoveEventHandler(SkatebroadSlide);
+        EventManager.SkateboardSlide.RemoveEventHandler(SkateboardSlide);
         EventManager.ShelfBreak.RemoveEventHandler(ShelfBreak);
         EventManager.ShelfMove.RemoveEventHandler(ShelfMove);
         EventManager.BottleNeedleBreak.RemoveEventHandler(BottleTieBreak);
@@ -324,7 +324,7 @@ public class ZBottleInteration : MonoBehaviour
 
         EventManager.BottleCancelFather.RemoveEventHandler(BottleCancelFather);
         EventManager.BottleRemoveDynamicState.RemoveEventHandler(BottleRemoveDynamic);
-        EventManager.BottleInertiaSetting.RemoveEventHandler(BottleInertiaChance);
+        EventManager.BottleInertiaSetting.RemoveEventHandler(BottleInertiaChange);
         EventManager.BottleInterationBook.RemoveEventHandler(BottleInterationBook);
         EventManager.QuitNormalScene.RemoveEventHandler(SceneQuit);
         EventManager.QuitRandomScene.RemoveEventHandler(SceneQuit);

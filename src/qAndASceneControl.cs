@@ -38,7 +38,7 @@ public class QAndASceneControl
     {
     }
 
-    public void QAndAlSceneQuit()
+    public void QAndASceneQuit()
     {
         EventManager.QuitQAndAScene.BroadcastEvent();
         _bottle.SetActive(false);

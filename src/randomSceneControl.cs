@@ -87,10 +87,10 @@ public class RandomSceneControl
         ClockService.instance.EndTimeing(ClockEnum.text);
     }
 
-    public void RandomSceneEnter(bool isChance, RandomLevelEnum e)
+    public void RandomSceneEnter(bool isChange, RandomLevelEnum e)
     {
-        // isChance selects a fresh set of rooms; false replays the current set.
-        if (isChance)
+        // isChange selects a fresh set of rooms; false replays the current set.
+        if (isChange)
         {
             currentIndex = _randomLevelIndexMake.randomIndexs();
         }

@@ -41,7 +41,7 @@ public class TextSceneControl
 
     public void QuitTextScene()
     {
-        _factory.GameObjectDestory(_scene);
+        _factory.GameObjectDestroy(_scene);
         _bottle.SetActive(false);
     }
 }
