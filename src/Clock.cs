@@ -189,16 +189,16 @@ public class ClockService : MonoBehaviour
     }
 
     /// <summary>
-    /// Despite the names, the leading field is whole minutes mod 60, then whole seconds mod 60,
-    /// then hundredths; e.g. 75.25 gives "01.15.25".
+    /// The leading field is whole minutes mod 60, then whole seconds mod 60, then hundredths; e.g.
+    /// 75.25 gives "01.15.25".
     /// </summary>
     private string GetTime(float time)
     {
-        float minutes = Mathf.FloorToInt(time/3600);
-        float secends = Mathf.FloorToInt((time / 60) - minutes * 60);
-        float millisecond = Mathf.FloorToInt(time - (secends * 60 + minutes * 3600));
+        float hours = Mathf.FloorToInt(time/3600);
+        float minutes = Mathf.FloorToInt((time / 60) - hours * 60);
+        float seconds = Mathf.FloorToInt(time - (minutes * 60 + hours * 3600));
         float floatPoint = time - Mathf.Floor(time);
-        return secends.ToString("00") + "." + millisecond.ToString("00") + floatPoint.ToString(".00");
+        return minutes.ToString("00") + "." + seconds.ToString("00") + floatPoint.ToString(".00");
     }
 }
     #endregion

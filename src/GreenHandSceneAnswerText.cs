@@ -75,20 +75,20 @@ public class GreenHandSceneAnswerText : MonoBehaviour
             answerUI.SetActive(true);
             // Range(0, 200) divided by 100 gives 0 or 1, which picks the correct platform with
             // about even odds.
-            int s = Random.Range(0, 200) / 100;
+            int correctPlatNum = Random.Range(0, 200) / 100;
             // The wrong answer is drawn from 0 to Count + 1 and rerolled until it differs from the
             // real count.
-            int b = Random.Range(0, lightList.Count + 2);
-            while (b == activeLightNum)
-                b = Random.Range(0, lightList.Count + 2);
-            if (s == 0)
+            int inCorrectAnswer = Random.Range(0, lightList.Count + 2);
+            while (inCorrectAnswer == activeLightNum)
+                inCorrectAnswer = Random.Range(0, lightList.Count + 2);
+            if (correctPlatNum == 0)
             {
                 DebugHelper.Log("第一个平台为正确平台");
                 answerText1.text = activeLightNum + "";
                 // The correct platform gets the finish tag and the other gets the ground tag, so
                 // landing on the wrong one triggers the bottle's failure path.
                 finishPlat1.tag = finishTag;
-                answerText2.text = b + "";
+                answerText2.text = inCorrectAnswer + "";
                 finishPlat2.tag = failTag;
             }
             else
@@ -96,7 +96,7 @@ public class GreenHandSceneAnswerText : MonoBehaviour
                 DebugHelper.Log("第二个平台为正确平台");
                 answerText2.text = activeLightNum + "";
                 finishPlat2.tag = finishTag;
-                answerText1.text = b + "";
+                answerText1.text = inCorrectAnswer + "";
                 finishPlat1.tag = failTag;
             }
         }

@@ -41,10 +41,10 @@ public class QAndATrigger : MonoBehaviour
 
             DebugHelper.Log("显示题目");
             _roomDef.question.gameObject.SetActive(true);
-            foreach (KeyValuePair<GameObject, GameObject> dic in _roomDef.qAndADic)
+            foreach (KeyValuePair<GameObject, GameObject> pair in _roomDef.qAndADic)
             {
-                dic.Value.SetActive(true);
-                StartCoroutine(ShowQuestion(dic.Value));
+                pair.Value.SetActive(true);
+                StartCoroutine(ShowQuestion(pair.Value));
             }
             if(_roomDef.questionTrans != null)
             {
@@ -55,9 +55,9 @@ public class QAndATrigger : MonoBehaviour
         }
     }
 
-    private IEnumerator ShowQuestion(GameObject dic)
+    private IEnumerator ShowQuestion(GameObject answer)
     {
-        dic.SetActive(true);
+        answer.SetActive(true);
         yield return new WaitForSeconds(0.1f);
     }
 }

@@ -46,48 +46,48 @@ public class SoundManager : SerializedMonoBehaviour
         // Runs once for each asset with the label. When two assets share an e, the first one added
         // stays.
         var handleData = Singleton<ResourceMgr>.instance.LoadAssets<SoundData>("SoundConfigData",
-handle =>
+data =>
             {
-                if (handle == null)
+                if (data == null)
                 {
                     DebugHelper.LogError("声音配置资源为空");
                     return;
                 }
 
-                if (_soundData.ContainsKey(handle.e))
+                if (_soundData.ContainsKey(data.e))
                 {
-                    DebugHelper.LogError("声音配置资源重复" + handle.e);
+                    DebugHelper.LogError("声音配置资源重复" + data.e);
                     return;
                 }
 
-                _soundData.Add(handle.e, handle);
+                _soundData.Add(data.e, data);
             });
 
-        handleData.Completed += datas =>
+        handleData.Completed += handle =>
         {
             DebugHelper.Log("声音配置加载完成");
         };
 
 
         var handleSettingData = Singleton<ResourceMgr>.instance.LoadAssets<SoundSettingData>("SoundSettingData",
-            handle =>
+            data =>
             {
-                if (handle == null)
+                if (data == null)
                 {
                     DebugHelper.LogError("声音设置资源为空");
                     return;
                 }
 
-                if (_soundSettingData.ContainsKey(handle.e))
+                if (_soundSettingData.ContainsKey(data.e))
                 {
-                    DebugHelper.LogError("声音设置资源重复" + handle.e);
+                    DebugHelper.LogError("声音设置资源重复" + data.e);
                     return;
                 }
 
-                _soundSettingData.Add(handle.e, handle);
+                _soundSettingData.Add(data.e, data);
             });
 
-        handleSettingData.Completed += datas =>
+        handleSettingData.Completed += handle =>
         {
             DebugHelper.Log("声音设置资源加载完成");
             // Fades in FixedUpdate wait for the setting assets only, not for the clip assets.
@@ -297,33 +297,33 @@ handle =>
         {
             // Keys are collected and removed after the loop, because removing from a Dictionary
             // while enumerating it throws.
-            List<AudioSource> guids = new List<AudioSource>();
+            List<AudioSource> finishedSources = new List<AudioSource>();
 
-            foreach (var keyGuid in settingDataDic.Keys)
+            foreach (var source in settingDataDic.Keys)
             {
                 // An enterTime of 0 sets the volume at once and avoids dividing by zero.
-                if (settingDataDic[keyGuid].enterTime == 0)
+                if (settingDataDic[source].enterTime == 0)
                 {
-                    keyGuid.volume = settingDataDic[keyGuid].volume;
-                    guids.Add(keyGuid);
+                    source.volume = settingDataDic[source].volume;
+                    finishedSources.Add(source);
                 }
-                else if (keyGuid.volume < settingDataDic[keyGuid].volume)
+                else if (source.volume < settingDataDic[source].volume)
                 {
                     // Adds full scale over enterTime seconds. With a step of 0.02 and enterTime
                     // 0.5, it adds 0.04 per step and reaches 0.8 in 20 steps.
-                    keyGuid.volume += Time.fixedDeltaTime / settingDataDic[keyGuid].enterTime;
+                    source.volume += Time.fixedDeltaTime / settingDataDic[source].enterTime;
                 }
                 else
                 {
                     DebugHelper.Log("音量渐入完成，移除增加方法");
-                    if (!guids.Contains(keyGuid))
+                    if (!finishedSources.Contains(source))
                     {
-                        guids.Add(keyGuid);
+                        finishedSources.Add(source);
                     }
                 }
             }
 
-            foreach (var item in guids)
+            foreach (var item in finishedSources)
             {
                 settingDataDic.Remove(item);
             }
@@ -331,31 +331,31 @@ handle =>
 
         if (quitSettingDataDic.Count != 0)
         {
-            List<AudioSource> guids = new List<AudioSource>();
-            foreach (var keyGuid in quitSettingDataDic.Keys)
+            List<AudioSource> finishedSources = new List<AudioSource>();
+            foreach (var source in quitSettingDataDic.Keys)
             {
                 // A quitTime of 0 silences and stops the source at once.
-                if (quitSettingDataDic[keyGuid].quitTime == 0)
+                if (quitSettingDataDic[source].quitTime == 0)
                 {
-                    keyGuid.volume = 0;
-                    guids.Add(keyGuid);
+                    source.volume = 0;
+                    finishedSources.Add(source);
                 }
-                else if (keyGuid.volume > 0)
+                else if (source.volume > 0)
                 {
                     // A source is stopped and removed only once its volume has reached 0.
-                    keyGuid.volume -= Time.fixedDeltaTime / quitSettingDataDic[keyGuid].quitTime;
+                    source.volume -= Time.fixedDeltaTime / quitSettingDataDic[source].quitTime;
                 }
                 else
                 {
                     DebugHelper.Log("音量渐出完成，移除增加方法");
-                    if (!guids.Contains(keyGuid))
+                    if (!finishedSources.Contains(source))
                     {
-                        guids.Add(keyGuid);
+                        finishedSources.Add(source);
                     }
                 }
             }
 
-            foreach (var item in guids)
+            foreach (var item in finishedSources)
             {
                 item.Stop();
                 quitSettingDataDic.Remove(item);

@@ -26,17 +26,17 @@ public class SpecialEffectText : MonoBehaviour
             DebugHelper.Log("随机翻转关卡");
             // Range(1, 199) returns 1 to 198, so dividing by 100 gives 0 for 1 to 99 and 1 for 100
             // to 198, about an even chance.
-            int a = Random.Range(1, 199) / 100;
-            int b = Random.Range(1, 199) / 100;
+            int horizontal = Random.Range(1, 199) / 100;
+            int vertical = Random.Range(1, 199) / 100;
             // Rerolls until at least one axis is flipped, so the bonus level is never left
             // unmirrored.
-            while (a == 0 && b == 0)
+            while (horizontal == 0 && vertical == 0)
             {
-                a = Random.Range(1, 199) / 100;
-                b = Random.Range(1, 199) / 100;
+                horizontal = Random.Range(1, 199) / 100;
+                vertical = Random.Range(1, 199) / 100;
 
             }
-            if (a == 0)
+            if (horizontal == 0)
             {
                 _mirrorCamera.flipHorizontal = false;
             }
@@ -44,7 +44,7 @@ public class SpecialEffectText : MonoBehaviour
             {
                 _mirrorCamera.flipHorizontal = true;
             }
-            if (b == 0)
+            if (vertical == 0)
             {
                 _mirrorCamera.flipVertical = false;
             }

@@ -304,16 +304,16 @@ public class ZBottleControl : MonoBehaviour
             // step, a firstRotateTime of 2 adds 0.05 per step and finishes in 20 steps (0.4 s). A
             // time of 0 snaps straight to the end.
             firstJumpAngle += 1 / (firstRotateTime * 10);
-            float a = Mathf.Lerp(-jumpBeginAngle, firstRotateNumber * 360, firstJumpAngle);
+            float angle = Mathf.Lerp(-jumpBeginAngle, firstRotateNumber * 360, firstJumpAngle);
             // Negating makes the spin clockwise. With a start of 10° and one turn, z goes from 10
             // to -360.
-            body.MoveRotation(Quaternion.Euler(0, 0, -a));
+            body.MoveRotation(Quaternion.Euler(0, 0, -angle));
         }
         else if (inSecondRotate)
         {
             secondJumpAngle += 1 / (secondRotateTime * 10);
-            float a = Mathf.Lerp(-jumpBeginAngle, secondRotateNumber * 360, secondJumpAngle);
-            body.MoveRotation(Quaternion.Euler(0, 0, -a));
+            float angle = Mathf.Lerp(-jumpBeginAngle, secondRotateNumber * 360, secondJumpAngle);
+            body.MoveRotation(Quaternion.Euler(0, 0, -angle));
         }
         else
         {

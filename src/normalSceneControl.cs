@@ -10,7 +10,7 @@ public class NormalSceneControl
     private readonly GameObject _bottle;
     private readonly Camera _camera;
     private readonly Camera _UICamera;
-    private GameObject gameFramework;
+    private GameObject soundManager;
     private int[] currentLevelIndex;
 
     public NormalSceneControl(RoomFactory factory, GameObject bottle, Camera camera,Camera UICamera)
@@ -19,7 +19,7 @@ public class NormalSceneControl
         _bottle = bottle;
         _camera = camera;
         _UICamera = UICamera;
-        gameFramework = GameObject.Find("SoundManager");
+        soundManager = GameObject.Find("SoundManager");
     }
 
 
@@ -58,7 +58,7 @@ public class NormalSceneControl
         NormalSceneMake();
         _bottle.SetActive(true);
         if (e != SceneEnum.normalLevelScene)
-        EventManager.SoundPlay.BroadcastEvent(SoundClipEnum.inGame, SoundSettingEnum.playSceneBGM, gameFramework);
+        EventManager.SoundPlay.BroadcastEvent(SoundClipEnum.inGame, SoundSettingEnum.playSceneBGM, soundManager);
         // Counting-up mode; if the text clock is still running, BeginTimeing logs an error and
         // leaves it as it is.
         ClockService.instance.BeginTimeing(ClockEnum.text, false);
