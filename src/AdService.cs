@@ -92,10 +92,7 @@ public class AdService : MonoBehaviour
         AndroidJavaClass secure = new AndroidJavaClass("android.provider.Settings$Secure");
 
 
-        string android_id = secure.CallStatic<string>("getString", contentResolver, "android_id");
-
-
-        return android_id;
+        return secure.CallStatic<string>("getString", contentResolver, "android_id");
 
     }
 

@@ -39,8 +39,7 @@ public class LightFollow : MonoBehaviour
         // Negating the target-to-light vector gives the light-to-target direction that
         // LookRotation needs.
         direction = direction.normalized * -1;
-        Quaternion qua = Quaternion.LookRotation(direction);
-        this.transform.rotation = qua;
+        this.transform.rotation = Quaternion.LookRotation(direction);
     }
 
     #endregion

@@ -97,10 +97,9 @@ public class QAndAManager : MonoBehaviour
         _twoFourCode.Refresh();
         QuestionDef def = _twoFourCode.GetQuestion(1, 1);
         QuestionDefMake(def, r, QAndAEnum.twoFourCode);
-        int[] config = def.config;
         List<GameObject> pokers = new List<GameObject>();
         Vector3 offset = new Vector3(0, 0, 0);
-        foreach (int i in config)
+        foreach (int i in def.config)
         {
             // Card values start at 1: value v uses Poker[v - 1]. With worldPositionStays false,
             // the offset becomes the local position, so the cards sit at local x 0, 1, 2 and

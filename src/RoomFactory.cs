@@ -229,9 +229,8 @@ public class RoomFactory : MonoBehaviour
     /// <summary>
     /// Builds from an explicit index list; challenge rooms always come from the lotShelfBreak set.
     /// </summary>
-    public Vector3 RoomsMake(int[] e, RoomMakeMode mode, RoomDefsEnum roomMode)
+    public Vector3 RoomsMake(int[] srcIndexOfLevel, RoomMakeMode mode, RoomDefsEnum roomMode)
     {
-        int[] srcIndexOfLevel = e;
         Vector3 startPos;
         //房间定义为房间组，房间难度和房间定义相关
         if (roomMode == RoomDefsEnum.singleRoom || roomMode == RoomDefsEnum.normalRoom)

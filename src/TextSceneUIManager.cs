@@ -20,16 +20,13 @@ public class TextSceneUIManager : MonoBehaviour
 
     public void NormalLevelSelectPush()
     {
-        var num = levelNumber.text;
-        
-        EventManager.NormalLevelSelect.BroadcastEvent(int.Parse(num) - 1);
+        EventManager.NormalLevelSelect.BroadcastEvent(int.Parse(levelNumber.text) - 1);
 
     }
 
     public void NormalLevelSelectPushQAndA()
     {
-        var num = levelNumberQAndA.text;
-        EventManager.QAndALevelSelect.BroadcastEvent(int.Parse(num) - 1);
+        EventManager.QAndALevelSelect.BroadcastEvent(int.Parse(levelNumberQAndA.text) - 1);
 
     }
 }

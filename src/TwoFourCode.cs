@@ -51,7 +51,6 @@ public class TwoFourCode
     public QuestionDef GetQuestion(int correctNum, int inCorrectNum)
     {
         Refresh();
-        string txt;
         QuestionDef def = new QuestionDef(4);
         if (correction == 1)
         {
@@ -69,8 +68,7 @@ public class TwoFourCode
                 index++;
             }
 
-            txt = "以下四张牌是否可以通过简单的加减乘法得到24？";
-            def.question = txt;
+            def.question = "以下四张牌是否可以通过简单的加减乘法得到24？";
             def.correctAnswer.Add("可以");
             def.inCorrectAnswer.Add("不行");
             DebugHelper.Log("当前24点为正确答案");
@@ -79,8 +77,7 @@ public class TwoFourCode
         {
             //正确从列表里面获取生成的不重复数字
             def.config = inCorrectList[randomIncorrectQuestion].InCorrect;
-            txt = "以下四张牌是否可以通过简单的加减乘法得到24？";
-            def.question = txt;
+            def.question = "以下四张牌是否可以通过简单的加减乘法得到24？";
             def.inCorrectAnswer.Add("可以");
             def.correctAnswer.Add("不行");
             DebugHelper.Log("当前24点为错误答案");
