@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static HostRun;
 
-/// <summary>Issue 8: cash-out page, ADManager, ads in play, AdService, analytics, Entry, level files, scroll view.</summary>
+/// <summary>Cash-out page, ADManager, ads in play, AdService, analytics, Entry, level files, scroll view.</summary>
 public class AdsCashOutTests
 {
     private const string Open = "wait 1\ncall Canvas/WZUI GameObject.SetActive true\n";

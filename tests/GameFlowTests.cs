@@ -1,7 +1,7 @@
 using Xunit;
 using static HostRun;
 
-/// <summary>Issue 3 and 4: the start, the menu buttons, every mode, results, select, test scene, login, exit.</summary>
+/// <summary>The start, the menu buttons, every mode, results, select, test scene, login, exit.</summary>
 public class GameFlowTests
 {
     [Fact]

@@ -2,7 +2,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 using static HostRun;
 
-/// <summary>Issue 5: the bottle and the level props, played through the start.</summary>
+/// <summary>The bottle and the level props, played through the start.</summary>
 public class PropTests
 {
     private const string Level1 = "wait 1\ncall UI MainSceneUIManager.NormalLevelBtnPush\nwait 0.1\n";

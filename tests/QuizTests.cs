@@ -2,7 +2,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 using static HostRun;
 
-/// <summary>Issue 6: text, 24-point, light and shelf-break questions, through the start.</summary>
+/// <summary>Text, 24-point, light and shelf-break questions, through the start.</summary>
 public class QuizTests
 {
     /// <summary>The answer on the Finish-tagged platform and the one on the Ground-tagged platform.</summary>

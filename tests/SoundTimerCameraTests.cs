@@ -2,7 +2,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 using static HostRun;
 
-/// <summary>Issue 7: sound, timers, cameras and lights, screen effects, pause, InitPositionChange.</summary>
+/// <summary>Sound, timers, cameras and lights, screen effects, pause, InitPositionChange.</summary>
 public class SoundTimerCameraTests
 {
     private static float Volume(string output, string pathEnd) => float.Parse(Regex.Match(Line(output, pathEnd), @"volume ([\d.]+)").Groups[1].Value);
