@@ -18,7 +18,7 @@ public class ADManager : MonoBehaviour
             instance = this;
         }
     }
-    float x = 0.3f;
+    float moneyx_value = 0.3f;
     void Start()
     {
         if (PlayerPrefs.GetString("CancelADDAY") == "ON")
@@ -57,15 +57,15 @@ public class ADManager : MonoBehaviour
         {
             // Starting from 0.3 and stepping 0.1 every 0.3 s, the label cycles 0.3, 0.4, 0.5 and
             // then wraps back to 0.3.
-            if (x < 0.5)
+            if (moneyx_value < 0.5)
             {
-                x += 0.1f;
+                moneyx_value += 0.1f;
             }
             else
             {
-                x = 0.3f;
+                moneyx_value = 0.3f;
             }
-            moneyx.text = x.ToString("f1") + "元";
+            moneyx.text = moneyx_value.ToString("f1") + "元";
             moneyx_time = 0;
         }
         // Exact float match. Any stored value other than these three literals leaves the label
